@@ -1,0 +1,7 @@
+namespace RenmeVio.ImportExport
+{
+	/// <summary>
+	/// Represents event handler when icon procedded.
+	/// </summary>
+	public delegate void ImportIconEventHandler(ImportIconEventArgs e);
+}

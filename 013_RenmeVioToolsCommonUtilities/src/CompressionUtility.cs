@@ -1,0 +1,38 @@
+using System.IO.Compression;
+using System.IO;
+
+namespace RenmeVio.Tools.CommonUtilities
+{
+    public class CompressionUtility
+    {
+        public static void Compress(Stream aStream_Source, Stream aStream_Destination)
+        {
+
+            // leaveOpen is true, so the destination stays usable. Disposing the GZip stream
+            // flushes the gzip footer and must happen before the destination is read.
+            using (GZipStream sourceGZipStream = new GZipStream(aStream_Destination, System.IO.Compression.CompressionMode.Compress, true))
+            {
+                // The whole source is read from its current position in one buffer. It must be
+                // seekable, and a single Read call may return fewer bytes than asked for.
+                byte[] myBuffer = new byte[aStream_Source.Length];
+                aStream_Source.Read(myBuffer, 0, (int)myBuffer.Length);
+                sourceGZipStream.Write(myBuffer, 0, myBuffer.Length);
+            }
+        }
+        public static void DeCompress(Stream aStream_Source, Stream aStream_Destination)
+        {
+
+            using (GZipStream sourceGZipStream = new GZipStream(aStream_Source, System.IO.Compression.CompressionMode.Decompress))
+            {
+                int b;
+                // Copies byte by byte until the end of the stream. Disposing the GZip stream also
+                // closes the source stream.
+                while ((b = sourceGZipStream.ReadByte()) != -1)
+                {
+                    aStream_Destination.WriteByte((byte)b);
+
+                }
+            }
+        }
+    }
+}
