@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using DataCore.Client;
 using DataCore.Client.Runtime;
-using DataCore.Client.Data;
 using System.ComponentModel;
 using RenmeVio.LORRAVAN.Faults;
 using System.ServiceModel;

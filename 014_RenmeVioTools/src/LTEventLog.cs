@@ -213,7 +213,12 @@ namespace RenmeVio.Tools
             Failed,
             Error,
             Warning,
-            Message
+            Message,
+            Debug,
+            Info,
+            Session,
+            Method,
+            ERROR = Error
         }
         #endregion
     }
