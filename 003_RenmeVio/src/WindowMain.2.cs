@@ -193,13 +193,13 @@ namespace RenmeVio {
                             errText = CulturedStringManager.Source.Communication_Err_ServerBusy;
                         } else if (argument.Error is UnexistingUserNameException) {
                             errTitle = CulturedStringManager.Source.Err_Login;
-                            errText = CulturedStringManager.Source.Communication_Err_InvalidUserName;
+                            errText = string.Format(CulturedStringManager.Source.Communication_Err_InvalidUserName, Environment.NewLine);
                         } else if (argument.Error is WrongUserNameOrPasswordException) {
                             errTitle = CulturedStringManager.Source.Err_Login;
                             errText = CulturedStringManager.Source.Communication_Err_InvalidUserNameOrRassword;
                         } else if (argument.Error is UserAuthenticationExceptions) {
                             errTitle = CulturedStringManager.Source.Err_Login;
-                            errText = CulturedStringManager.Source.Communication_Err_UserAccountProblem;
+                            errText = string.Format(CulturedStringManager.Source.Communication_Err_UserAccountProblem, Environment.NewLine);
                         } else if (argument.Error is GeneralException) {
                             errTitle = CulturedStringManager.Source.Err_Login;
                             errText = CulturedStringManager.Source.Err_UnknownProblem;

@@ -1,4 +1,3 @@
-using RenmeVio.Localization.CulturedStringSource;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using RenmeVio.Localization.CulturedStringSource;
 using System.Windows.Media.Imaging;
 
 namespace RenmeVio.UI.Notifications
