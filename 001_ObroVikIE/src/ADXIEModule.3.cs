@@ -5,6 +5,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using APR = ObroVik.IE;
+using static ObroVik.IE.Win32;
 
 namespace ObroVik.IE
 {
@@ -132,8 +133,8 @@ namespace ObroVik.IE
 		internal void DoError(object sender, Exception e)
 		{
 			ADXIEErrorEventArgs args = new ADXIEErrorEventArgs(e);
-			if (this.m_OnErrorDelegate != null)
-				this.m_OnErrorDelegate(args);
+			if (this.dd != null)
+				this.dd(args);
 
 			if (!args.Handled)
 			{
@@ -294,13 +295,13 @@ namespace ObroVik.IE
 		}
 		internal virtual void DoOnSendMessage(Message msg)
 		{
-			if (this.m_OnSendMessageDelegate != null)
+			if (this.dc != null)
 			{
 				try
 				{
 					// The handler receives only the message number and its two parameters.
 					ADXIESendMessageEventArgs args = new ADXIESendMessageEventArgs(msg.Msg, msg.WParam, msg.LParam);
-					this.m_OnSendMessageDelegate(args);
+					this.dc(args);
 				}
 				catch (Exception ex)
 				{
@@ -543,11 +544,11 @@ namespace ObroVik.IE
 		internal void DoOnQuit()
 		{
 			#region OnQuitDelegate
-			if (this.m_OnQuitDelegate != null)
+			if (this.onQuit != null)
 			{	
 				try
 				{
-					this.m_OnQuitDelegate();
+					this.onQuit();
 				}
 				catch (Exception exception)
 				{

@@ -11,6 +11,7 @@ namespace ObroVik.IE {
   using System.Resources;
   using System.Runtime.InteropServices;
   using System.Runtime.InteropServices.ComTypes;
+  using OBDELIXRegistry = ObroVik.IE.ADXRegistry;
   #endregion
 
   /// <summary>
@@ -492,7 +493,7 @@ namespace ObroVik.IE {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
                   // Any entry whose default value matches the module type name is removed,
                   // whichever registration wrote it.
-                  if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                  if(Globals.CompareADXStrings(value, moduleTypeName))
                     deletingKeys.Add(subKeys[i]);
                 }
               }
@@ -554,7 +555,7 @@ namespace ObroVik.IE {
                 using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
                   if (subKey.CurrentKey != null) {
                     string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
-                    if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                    if(Globals.CompareADXStrings(value, moduleTypeName))
                       deletingKeys.Add(subKeys[i]);
                   }
                 }
@@ -576,7 +577,7 @@ namespace ObroVik.IE {
               using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
-                  if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                  if(Globals.CompareADXStrings(value, moduleTypeName))
                     deletingKeys.Add(subKeys[i]);
                 }
               }
@@ -599,7 +600,7 @@ namespace ObroVik.IE {
               using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
-                  if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                  if(Globals.CompareADXStrings(value, moduleTypeName))
                     deletingKeys.Add(subKeys[i]);
                 }
               }
@@ -650,7 +651,7 @@ namespace ObroVik.IE {
               string[] valueNames = theKey.CurrentKey.GetValueNames();
               for(int i = 0; i < valueNames.Length; i++) {
                 value = (string)theKey.CurrentKey.GetValue(valueNames[i], string.Empty);
-                if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                if(Globals.CompareADXStrings(value, moduleTypeName))
                   theKey.CurrentKey.DeleteValue(valueNames[i], false);
               }
             }
@@ -663,7 +664,7 @@ namespace ObroVik.IE {
               string[] valueNames = theKey.CurrentKey.GetValueNames();
               for(int i = 0; i < valueNames.Length; i++) {
                 value = (string)theKey.CurrentKey.GetValue(valueNames[i], string.Empty);
-                if(Globals.CompareOBDELIXStrings(value, moduleTypeName))
+                if(Globals.CompareADXStrings(value, moduleTypeName))
                   theKey.CurrentKey.DeleteValue(valueNames[i], false);
               }
             }
@@ -694,7 +695,7 @@ namespace ObroVik.IE {
                   // Context menu entries are matched on their ModuleType value, because their
                   // default value holds the script path.
                   deletingValue = (string)subKey.CurrentKey.GetValue(@"ModuleType", string.Empty);
-                  if(Globals.CompareOBDELIXStrings(deletingValue, moduleTypeName))
+                  if(Globals.CompareADXStrings(deletingValue, moduleTypeName))
                     deletingKeys.Add(subKeys[i]);
                 }
               }

@@ -12,10 +12,6 @@ namespace ObroVik.IE
   using System.Runtime.InteropServices;
   using System.Collections.Generic;
 
-  using SHDocVw;
-  using CODEBASELib;
-  using MSHTML;
-  using ObroVik.IE.Triggers;
   using IStream = System.Runtime.InteropServices.ComTypes.IStream;
   #endregion
 
@@ -117,10 +113,10 @@ namespace ObroVik.IE
     private Win32.WndProc newWndProc;
     private Win32.WndProc newWndProcParent;
 
-    private ADXIEConnect_EventHandler onConnect;
-    private System.EventHandler onDisconnect;
-    private ADXIESendMessage_EventHandler onSendMessage;
-    private ADXIEError_EventHandler onError;
+    private ADXIEConnect_EventHandler da;
+    private System.EventHandler db;
+    private ADXIESendMessage_EventHandler dc;
+    private ADXIEError_EventHandler dd;
 
     private object htmlDocObj;
 

@@ -6,7 +6,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 /// <summary>
 /// Must match the type the desktop application exposes through .NET Remoting.
 /// </summary>
-interface IBrowserButtonReciever
+public interface IBrowserButtonReciever
 {
 	String RecieveUrl(String url, String title);
 }

@@ -73,7 +73,7 @@ namespace RenmeVio.BrowserPlugins
             this.adxieCommandAddLink.CommandGuid = "{55147F7B-705B-4789-9514-5CF89282A106}";
             this.adxieCommandAddLink.InactiveIcon = "Icons.SampleIcon1";
             this.adxieContextOnLink.Caption = "Add to RenmeVio!";
-            this.adxieContextOnLink.Contexts = ObroVik.IE.ADXIEMenuContexts.tlmOnLink;
+            this.adxieContextOnLink.Contexts = ObroVik.IE.ADXIEMenuContexts.mcAnchor;
             this.adxieCommandAddLink.OnClick += new ObroVik.IE.ADXIECommandClick_EventHandler(this.adxieCommandAddLink_OnClick);
             this.adxieContextOnLink.OnClick += new ObroVik.IE.ADXIEMenuItemClick_EventHandler(this.adxieContextOnLink_OnClick);
             // 
