@@ -57,6 +57,11 @@ namespace RenmeVio.Core
       set { _id = value; }
     }
 
+    /// <summary>
+    /// The name of the Name property, for sorting and change notification by name.
+    /// </summary>
+    public const string PropertyNameName = "Name";
+
     public string Name
     {
       get { return this._name; }

@@ -1,5 +1,3 @@
-using RenmeVio.LTEventLog;
-
 namespace RenmeVio.Core
 {
   /// <summary>

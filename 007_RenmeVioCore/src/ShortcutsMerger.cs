@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RenmeVio.LTEventLog;
 
 namespace RenmeVio.Core
 {
@@ -35,7 +34,7 @@ namespace RenmeVio.Core
         ResolveConflict(args);
 
         // All handlers share one args object, so the last value written wins. A handler that never
-        // sets Decision yields the enum's default value, not KeepExisting.
+        // sets Decision yields the enum's default value, KeepExisting.
         aShortcutsConflictDecision = args.Decision;
       }
     }
@@ -146,7 +145,7 @@ namespace RenmeVio.Core
           OnShortcutsConflict(
             existChildShort,
             aNewChildShortcut,
-            ShortcutsConflictType.ConflictUrls,
+            ShortcutsConflictType.Url,
             ref shortcutsConflictDecision);
           // A decision not listed in the switch acts as KeepExisting.
           switch (shortcutsConflictDecision)
@@ -180,7 +179,7 @@ namespace RenmeVio.Core
           OnShortcutsConflict(
             existChildShort,
             aNewChildShortcut,
-            ShortcutsConflictType.ConflictIcons,
+            ShortcutsConflictType.Icon,
             ref shortcutsConflictDecision);
           switch (shortcutsConflictDecision)
           {

@@ -1,5 +1,4 @@
 using System;
-using RenmeVio.LTEventLog;
 using System.ComponentModel;
 
 namespace RenmeVio.Core
