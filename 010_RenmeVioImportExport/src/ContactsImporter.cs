@@ -356,7 +356,7 @@ namespace RenmeVio.ImportExport
             Favorite newContact;
 
             //import contacts
-            foreach (User skyUser in skype.Friends)
+            foreach (SKYPE4COMLib.User skyUser in skype.Friends)
             {
                 // Friends without a full name are skipped, because the full name is both the match
                 // key and the display name.
@@ -483,7 +483,7 @@ namespace RenmeVio.ImportExport
             Outlook._Application oApp = new Outlook.ApplicationClass();
            
             LinkTemplate emailLinkTemplate = LinkTemplatesManager.GetLinkTemplateByEnum(LinkTemplateEnum.Email);
-            LinkTemplate skypeLinkTemplate = LinkTemplatesManager.GetLinkTemplateByEnum(LinkTemplateEnum.GTalkImCall);
+            LinkTemplate skypeLinkTemplate = LinkTemplatesManager.GetLinkTemplateByEnum(LinkTemplateEnum.SkypeCall);
             
             Outlook.MAPIFolder contactsFolder = oApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
             Outlook.Items contactsItems = contactsFolder.Items;
