@@ -53,7 +53,7 @@ namespace RenmeVio.UI
         /// parent element if needed. Necessary because VisualTreeHelper.GetParent only
         /// works on Visual or Visual3D objects.
         /// </summary>
-        public static T RobustFindParent<T>(DependencyObject aObject) where T : DependencyObject
+        public static T RobustFindParent<T>(this DependencyObject aObject) where T : DependencyObject
         {           
             while (aObject != null)
             {

@@ -14,7 +14,6 @@ namespace RenmeVio.UI.Controls
     public delegate void ShortcutContainedEventHandler(Object source, ShortcutContainedEventArgs e);
     public delegate void ExecuteSearchEventHandler(Object source, ExecuteSearchEventArgs e);
     public delegate void BannerContainedEventHandler(Object source, BannerContainedEventArgs e);
-    public delegate void SearchProviderContainedEventHandler(Object source, SearchProviderContainedEventArgs e);
 
     #endregion
 }
