@@ -1,7 +1,4 @@
 using RenmeVio;
-using RenmeVio.Log;
-using RenmeVio.ModelLink3;
-using RenmeVio.Utility;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -146,10 +143,8 @@ namespace RenmeVio.Wizards
             System.Windows.Controls.Page currentPage = sender as System.Windows.Controls.Page;
             if (currentPage != null)
             {
-                // The return value is not needed because the method stores the page in
-                // _pageSignIn.
-                CreateAndSetupPage_SignIn();
-                currentPage.NavigationService.Navigate(_pageSignIn);
+                // The drop spot step comes next; its Next leads on to the sign-in page.
+                currentPage.NavigationService.Navigate(CreateAndSetupPage_DropSpot());
             }
         }
 
