@@ -57,19 +57,19 @@ namespace RenmeVio
                         RegistrationResult regResult = DataManager.RegisterApplication();
                         switch (regResult)
                         {
-                            case RegistrationResult.InternalError:
+                            case RegistrationResult.UnknownErrorOnClient:
                                 strError = regResult.ToString();
                                 break;
-                            case RegistrationResult.NoNetworkAccess:
+                            case RegistrationResult.ServerInaccessible:
                                 strError = regResult.ToString();
                                 break;
-                            case RegistrationResult.NotEnoughDiskSpace:
+                            case RegistrationResult.ConnectionError:
                                 strError = regResult.ToString();
                                 break;
-                            case RegistrationResult.WrongVersionOfAssemblies:
+                            case RegistrationResult.WrongRegistrationTicket:
                                 strError = regResult.ToString();
                                 break;
-                            case RegistrationResult.WrongReplyFromServer:
+                            case RegistrationResult.UnknownErrorOnServer:
                                 strError = regResult.ToString();
                                 break;
                         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using RenmeVio.Core;
-using RenmeVio.Tools.LTEventLog;
 using RenmeVio.LORRAVAN;
 
 namespace RenmeVio.Data

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RenmeVio.Core;
-using RenmeVio.Core.Enums;
 using RenmeVio.LORRAVAN;
 using RenmeVio.Data.Utilities;
 
@@ -312,7 +311,7 @@ namespace RenmeVio.Data
 				tmpLabel = lblManager.GetLabel(labelGuid);
 				// Label ids unknown to the label manager are skipped without error.
 				if (tmpLabel != null)
-					result.Labels.Add(tmpLabel);
+					result.AddLabel(tmpLabel);
 			}
 
 			result.Url = shData.ShortcutURL;

@@ -1,5 +1,3 @@
-using RenmeVio.Communication.ClientInformation;
-
 namespace RenmeVio.Data.Events
 {
     #region delegate types

@@ -57,22 +57,22 @@ namespace RenmeVio.Data.Exceptions
         {
             switch (fault.Reason)
             {
-                case InstallationFaultReason.NullInstallationOwner:
+                case InstallationFaultReason.InstallationOwnerIsNULL:
                     return new NullInstallationOwnerException();
 
-                case InstallationFaultReason.NoInstallationData:
+                case InstallationFaultReason.InstallationDataIsNotSubmittedBefore:
                     return new NoInstallationDataException();
 
-                case InstallationFaultReason.InstallationOwnerIsNotExist:
+                case InstallationFaultReason.InstallationOwnerIsNotExisted:
                     return new InstallationOwnerIsNotExistException();
 
-                case InstallationFaultReason.VersionCouldNotBeFound:
+                case InstallationFaultReason.VersionCanNotBeFound:
                     return new VersionCouldNotBeFoundException();
 
                 case InstallationFaultReason.NoInstallationForUserAndVersion:
                     return new NoInstallationForUserAndVersionException();
 
-                case InstallationFaultReason.InstallationCouldNotBeFound:
+                case InstallationFaultReason.CanNotFindInstallation:
                     return new InstallationCouldNotBeFoundException();
 
                 // Reasons without their own type fall back to the base exception, so a new reason

@@ -1,6 +1,3 @@
-// Stand-in server (stubs/): gives each operation's serializer the operation's known types.
-// Mono 6.8 drops them for synchronous contract methods (its BaseMessagesFormatter fills them only
-// for Begin/End pairs), so UpdateObjects could not read a List<BaseObject> of Labels, Shortcuts...
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +5,15 @@ using System.Runtime.Serialization;
 using System.ServiceModel.Description;
 using System.Xml;
 
-namespace RenmeVio.Stubs.Server
+namespace RenmeVio.Communication.ServiceModel
 {
-	internal class KnownTypesSerializerBehavior : DataContractSerializerOperationBehavior
+	/// <summary>
+	/// Gives each operation's serializer the operation's known types ([ServiceKnownType]). Mono 6.8
+	/// drops them for synchronous contract methods (its BaseMessagesFormatter fills them only for
+	/// Begin/End pairs), so a List&lt;BaseObject&gt; of Labels, Shortcuts... could not be written or
+	/// read there. On .NET the types are already given and adding them again changes nothing.
+	/// </summary>
+	public class KnownTypesSerializerBehavior : DataContractSerializerOperationBehavior
 	{
 		private readonly OperationDescription _operation;
 
@@ -20,7 +23,8 @@ namespace RenmeVio.Stubs.Server
 		}
 
 		/// <summary>
-		/// Puts this behavior in place of the default one on every operation of the endpoint.
+		/// Puts this behavior in place of the default one on every operation of the endpoint (a
+		/// service endpoint, or a client's Endpoint before its first call).
 		/// </summary>
 		public static void Apply(ServiceEndpoint endpoint)
 		{
