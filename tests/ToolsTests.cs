@@ -72,6 +72,12 @@ namespace RenmeVio.Tests
                 service.StartHandleRequests();
                 string body;
                 string root = "http://localhost:" + port;
+                // The listener starts on its own thread: wait until it accepts connections.
+                for (int i = 0; i < 100; i++)
+                {
+                    try { using (var client = new TcpClient("localhost", port)) break; }
+                    catch (SocketException) { Thread.Sleep(100); }
+                }
                 Assert.Equal(HttpStatusCode.OK, Get(root + "/ping/?x=1", out body));
                 Assert.Equal("pong 1", body);
                 Thread.Sleep(200);
