@@ -31,8 +31,6 @@ using RenmeVio.Tools;
 using RenmeVio.Utilities;
 using RenmeVio.UI;
 using RenmeVio.UI.Controls;
-using RenmeVio.UI.Automation;
-using RenmeVio.DataTransfer;
 using RenmeVio.Data.Exceptions;
 
 using Media = System.Windows.Media;

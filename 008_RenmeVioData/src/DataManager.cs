@@ -83,9 +83,9 @@ namespace RenmeVio.Data
         }
 
         /// <summary>
-        /// The registration ticket every server call carries.
+        /// The registration ticket every server call carries (the program's update check too).
         /// </summary>
-        internal static Registrations Ticket
+        public static Registrations Ticket
         {
             get { return _ds.Ticket; }
         }

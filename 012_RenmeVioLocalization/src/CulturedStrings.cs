@@ -20,6 +20,11 @@ namespace RenmeVio.Localization
 			return _resourceManager.GetString(aName, Culture);
 		}
 
+		public string AboutDialog_Text
+		{
+			get { return GetString("AboutDialog_Text"); }
+		}
+
 		public string AddBannerDialog_Caption
 		{
 			get { return GetString("AddBannerDialog_Caption"); }
@@ -473,6 +478,21 @@ namespace RenmeVio.Localization
 		public string TheEmpty
 		{
 			get { return GetString("TheEmpty"); }
+		}
+
+		public string Update_Available
+		{
+			get { return GetString("Update_Available"); }
+		}
+
+		public string Update_Caption
+		{
+			get { return GetString("Update_Caption"); }
+		}
+
+		public string Update_NoNewVersion
+		{
+			get { return GetString("Update_NoNewVersion"); }
 		}
 	}
 }
