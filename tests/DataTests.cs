@@ -91,7 +91,7 @@ namespace RenmeVio.Tests
         static readonly Guid Polish = new Guid("1a000000-0000-0000-0000-000000000003");
         static readonly Guid Wikipedia = new Guid("5c000000-0000-0000-0000-000000000001");
         static readonly Guid Onet = new Guid("5c000000-0000-0000-0000-000000000005");
-        static readonly CultureInfo PolishCulture = new CultureInfo("pl-PL");
+        static readonly CultureInfo PolishCulture = new CultureInfo("pl");
 
         readonly StandInServer _server;
 

@@ -69,6 +69,7 @@ namespace RenmeVio
         private double _panelOpacity;
         private bool _bTryingRegister;
         private UpdateAvailableEventArgs _updateAvailable;
+        private PropertiesDialog _propertiesDialog;
         private readonly DispatcherTimer _autohideTimer = new DispatcherTimer();
 
         private delegate void NetworkEventDelegate();
@@ -290,7 +291,7 @@ namespace RenmeVio
 
         #endregion
 
-        #region Close, auto start
+        #region Close, auto start, properties
 
         /// <summary>
         /// Takes the icon out of the tray and ends the program.
@@ -331,6 +332,38 @@ namespace RenmeVio
             {
                 LTEventLog.Write(MessageType.Error, "Cannot set up the start with Windows: " + ex.Message);
             }
+        }
+
+        /// <summary>
+        /// The properties dialog with the stored settings. It tries opacity, zoom and docking out
+        /// on the panel, and the skin and the alphabet through its events.
+        /// </summary>
+        private PropertiesDialog CreateAndSetupPropertiesDialog()
+        {
+            PropertiesDialog dialog = new PropertiesDialog();
+            SubwindowsManager.RegisterSubWindow(dialog);
+            dialog.MainPanel = _mainPanelL;
+            dialog.Skins = _listSkins;
+            dialog.CurrentSkin = FindSkin(UserSettings.CurrentSkinId);
+            dialog.PanelOpacity = UserSettings.PanelOpacity;
+            dialog.PanelZoom = UserSettings.PanelZoom;
+            dialog.DockTo = UserSettings.DockTo;
+            dialog.IsAutohidePanel = _mainPanelL.PinButton.IsAutohide;
+            dialog.DelayBeforeHide = UserSettings.DelayBeforeHidePanel;
+            dialog.DelayBeforeShow = UserSettings.DelayBeforeShowPanel;
+            dialog.IsRunWhenWindowsStarts = UserSettings.IsRunWhenWindowsStarts;
+            dialog.CurrentCulture = UserSettings.CurrentCulture;
+            dialog.AlphabetLanguages = DataManager.Languages;
+            dialog.CurrentAlphabetLanguage = LanguageManager.GetLanguage(UserSettings.CurrentLanguageId);
+            dialog.SkinChanged += delegate { ApplySkin(dialog.CurrentSkin); };
+            dialog.AlphabetLanguageChanged += delegate
+            {
+                DataManager.SetCurrentLanguage(dialog.CurrentAlphabetLanguage.Id);
+                AssignMergedShortcutsToLetters();
+            };
+            _propertiesDialog = dialog;
+            dialog.Closed += delegate { _propertiesDialog = null; };
+            return dialog;
         }
 
         #endregion
@@ -515,9 +548,16 @@ namespace RenmeVio
             DoShowMainPanel();
         }
 
+        /// <summary>
+        /// The side is stored, but not while the properties dialog tries it out: that dialog
+        /// stores it on OK, and puts the stored one back on cancel.
+        /// </summary>
         private void PinButton_DockedToChanged(object sender, RoutedEventArgs e)
         {
-            UserSettings.DockTo = _mainPanelL.PinButton.DockedTo;
+            if (_propertiesDialog == null)
+            {
+                UserSettings.DockTo = _mainPanelL.PinButton.DockedTo;
+            }
             PlaceMainPanel();
         }
 

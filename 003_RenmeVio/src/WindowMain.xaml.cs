@@ -709,10 +709,11 @@ namespace RenmeVio
 
                 // Make sure if location wasn't deleted
                 if ((_mainPanelL.LocationBar != null) &&
-                    (_mainPanelL.LocationBar.Location.Id != TorroRo.Settings.UserSettings.CurrentLocationId))
+                    ((_mainPanelL.LocationBar.Location == null) ||
+                     (_mainPanelL.LocationBar.Location.Id != TorroRo.Settings.UserSettings.CurrentLocationId)))
                 {
-                    // If the stored location id now differs from the bar, the bar is reset from
-                    // settings.
+                    // If the bar has no location yet (the first data came with this update) or the
+                    // stored location id now differs from the bar, the bar is reset from settings.
                     _mainPanelL.LocationBar.Location = LocationManager.GetLocation(TorroRo.Settings.UserSettings.CurrentLocationId);
                 }
 

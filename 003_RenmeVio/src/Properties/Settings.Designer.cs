@@ -311,7 +311,7 @@ namespace RenmeVio.Properties {
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("en-US")]
+        [global::System.Configuration.DefaultSettingValueAttribute("en")]
         public string CurrentCultureName {
             get {
                 return ((string)(this["CurrentCultureName"]));
