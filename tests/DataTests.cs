@@ -40,13 +40,17 @@ namespace RenmeVio.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _temp);
             // Mono's WCF finds a contract type by scanning the types of every loaded assembly. After a
             // RenmeVio.Core type (WPF fields) has failed to load, the first such scan fails; later
-            // ones skip that assembly. So a first client is made here.
-            try
+            // ones skip that assembly. So clients are made here until one is made.
+            for (int i = 0; i < 10; i++)
             {
-                RenmeVio.Communication.WCFClient.WCFClient.GetRegisterClient().Abort();
-            }
-            catch (ReflectionTypeLoadException)
-            {
+                try
+                {
+                    RenmeVio.Communication.WCFClient.WCFClient.GetRegisterClient().Abort();
+                    break;
+                }
+                catch (ReflectionTypeLoadException)
+                {
+                }
             }
             ClientSection clients = (ClientSection)ConfigurationManager.GetSection("system.serviceModel/client");
             _port = clients.Endpoints[0].Address.Port;
