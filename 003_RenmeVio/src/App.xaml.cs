@@ -7,8 +7,8 @@ using RenmeVio.Tools;
 namespace RenmeVio
 {
     /// <summary>
-    /// The desktop program. Its start notes where the program is, for the IE add-on, and opens the
-    /// main window; ApplySkin puts a skin's dictionary over the RenmeVio.UI theme.
+    /// The desktop program. Its start opens the log, notes where the program is, for the IE add-on,
+    /// and opens the main window; ApplySkin puts a skin's dictionary over the RenmeVio.UI theme.
     /// </summary>
     public partial class App : Application
     {
@@ -21,6 +21,7 @@ namespace RenmeVio
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
+            LTEventLog.Enable();
             try
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(STR_LAST_RUN_KEY))
