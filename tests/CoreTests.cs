@@ -53,22 +53,6 @@ namespace RenmeVio.Tests
         }
 
         [Fact]
-        public void LocationsFormATreeAndMoveBetweenParents()
-        {
-            var root = new Location();
-            var country = new Location(Guid.NewGuid(), "Country", root);
-            var city = new Location(Guid.NewGuid(), "City", null);
-            country.AddSublocation(city);
-            Assert.Same(root, country.Parent);
-            Assert.Equal(new[] { city }, country.Sublocations);
-
-            root.AddSublocation(city);
-            Assert.Empty(country.Sublocations);
-            Assert.Same(root, city.Parent);
-            Assert.Equal(new[] { country, city }, root.Sublocations);
-        }
-
-        [Fact]
         public void FavoriteSelectionRisesToItsParentAndSourceAndFallsToChildren()
         {
             var folder = new Favorite("News", "");

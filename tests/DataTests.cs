@@ -29,6 +29,7 @@ namespace RenmeVio.Tests
     public class StandInServer : IDisposable
     {
         private readonly string _temp = Path.Combine(Path.GetTempPath(), "RenmeVioDataTests-" + Guid.NewGuid().ToString("N"));
+        private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly int _port;
         private Process _server;
 
@@ -85,6 +86,7 @@ namespace RenmeVio.Tests
         public void Dispose()
         {
             Stop();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
             Directory.Delete(_temp, true);
         }
     }
@@ -235,6 +237,7 @@ namespace RenmeVio.Tests
             Assert.Equal(user.Id, saved.GetBanner(banner.Id).UserCreate);
             Assert.Equal(3, saved.LanguagesList.Count);
             Assert.Contains(DataManager.Banners, b => b.Id == banner.Id && b.Url == "http://mine.example/");
+            Assert.Equal("Poland", LocationManager.GetLocation(Warsaw).Parent.Name);
 
             // It changes the banner; the first installation's next update takes the newer one.
             banner.Url = "http://changed.example/";

@@ -102,8 +102,7 @@ namespace RenmeVio.Tests
             LTEventLog.Write(LTEventLog.MessageType.Info, message);
             LTEventLog.Enable();
             LTEventLog.Write(LTEventLog.MessageType.Debug, message);
-            string tmp = Path.GetTempPath();
-            var logs = Directory.GetFiles(tmp, "*LT-*.log", SearchOption.AllDirectories)
+            var logs = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "RenmeVio", "Log"), "LT-*.log")
                 .Where(f => File.ReadAllText(f).Contains(message)).ToList();
             var log = Assert.Single(logs);
             string line = Assert.Single(File.ReadAllLines(log), l => l.Contains(message));

@@ -63,14 +63,10 @@ namespace RenmeVio.Core
 
     #region Methods
     /// <summary>
-    /// Makes aLocation a sublocation of this one, taking it from its former parent first.
+    /// Makes aLocation, which has no parent yet, a sublocation of this one.
     /// </summary>
     public void AddSublocation(Location aLocation)
     {
-      if (aLocation._parent != null)
-      {
-        aLocation._parent._sublocations.Remove(aLocation);
-      }
       aLocation._parent = this;
       _sublocations.Add(aLocation);
     }

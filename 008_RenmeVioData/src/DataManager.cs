@@ -63,7 +63,7 @@ namespace RenmeVio.Data
 
         /// <summary>
         /// Guards the storage and the views; background jobs take _workSync so they run one at a
-        /// time, in the order they were asked for.
+        /// time.
         /// </summary>
         private static readonly object _sync = new object();
         private static readonly object _workSync = new object();
