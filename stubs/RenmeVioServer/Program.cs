@@ -1,7 +1,7 @@
 // Stand-in server (stubs/): the console program that stands in for the RenmeVio WCF server. It hosts
 // the six services with part 005's CertFromFileServiceHost on BasicHttpBinding at
 // http://localhost:PORT/<Service>, and serves update files at http://localhost:PORT/updates/.
-// Usage: RenmeVioServer.exe [--port N] [--data STOREFILE] [--seed SEEDFILE]
+// Usage: RenmeVioServer.exe [--port N] [--data STOREFILE] [--seed SEEDFILE] [--updates DIR]
 using System;
 using System.Collections.Generic;
 using System.Configuration;
