@@ -137,7 +137,7 @@ namespace RenmeVio.Stubs.Server
 		private void LoadSeed(string seedFile, string updatesFolder, string updatesUrl)
 		{
 			XElement root = XElement.Load(seedFile);
-			DateTime created = (DateTime?)root.Attribute("created") ?? DateTime.Now;
+			DateTime created = (DateTime?)root.Attribute("created") ?? DateTime.UtcNow;
 
 			foreach (XElement e in Items(root, "languages"))
 				Add(e, created, new Languages { LanguageCulture = (string)e.Attribute("culture") });

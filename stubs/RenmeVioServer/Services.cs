@@ -137,7 +137,7 @@ namespace RenmeVio.Stubs.Server
 				Registrations r = new Registrations
 				{
 					ObjectID = Guid.NewGuid(),
-					DateCreate = DateTime.Now,
+					DateCreate = DateTime.UtcNow,
 					RegistrationsUID = Guid.NewGuid(),
 					RegistrationsUserID = iOwner == Guid.Empty ? Guid.NewGuid() : iOwner,
 					RegistrationsVersionID = known.ObjectID,
@@ -178,7 +178,7 @@ namespace RenmeVio.Stubs.Server
 				Users user = new Users
 				{
 					ObjectID = id,
-					DateCreate = DateTime.Now,
+					DateCreate = DateTime.UtcNow,
 					UserCreate = id,
 					ObjectState = (int)BaseObjectState.Normal,
 					UserLogin = userData.UserName.Trim(),
@@ -278,7 +278,7 @@ namespace RenmeVio.Stubs.Server
 				CheckTicket(ticket);
 				Account account = CheckToken(token);
 				Guid userID = account.User.ObjectID;
-				DateTime now = DateTime.Now;
+				DateTime now = DateTime.UtcNow;
 				List<BaseObject> objects = (userObjects ?? new List<BaseObject>()).Where(o => o != null).ToList();
 				foreach (BaseObject obj in objects)
 				{
@@ -321,7 +321,7 @@ namespace RenmeVio.Stubs.Server
 
 		private void Record(Registrations reg, StatTypeID typeID, Guid id, string data)
 		{
-			Store.State.Statistics.Add(new StatisticRecord { Date = DateTime.Now, RegistrationUID = reg.RegistrationsUID, TypeID = typeID, ObjectID = id, Data = data });
+			Store.State.Statistics.Add(new StatisticRecord { Date = DateTime.UtcNow, RegistrationUID = reg.RegistrationsUID, TypeID = typeID, ObjectID = id, Data = data });
 			Store.Save();
 			Console.WriteLine("Statistic: {0} {1} {2}", typeID, id, data);
 		}
