@@ -44,6 +44,8 @@ namespace RenmeVio.Tests
             Assert.Equal("mailto:a@b.example", UrlUtility.SimpleUrlCorrection("mailto:a@b.example"));
             Assert.Equal("\"C:\\Program Files\\x\"", UrlUtility.SimpleUrlCorrection("\"C:\\Program Files\\x\""));
             Assert.Equal("", UrlUtility.SimpleUrlCorrection(null));
+            Assert.Equal("cats", UrlUtility.SimpleUrlCorrection(" cats "));
+            Assert.Equal("two words", UrlUtility.SimpleUrlCorrection("two words"));
             Assert.True(UrlUtility.IsUrlCorrectDummy("www.example.com/search?q=TEST"));
             Assert.True(UrlUtility.IsUrlCorrectDummy("skype:bob?call"));
             Assert.False(UrlUtility.IsUrlCorrectDummy("cats"));

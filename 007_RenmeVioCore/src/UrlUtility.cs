@@ -43,13 +43,15 @@ namespace RenmeVio.Core
     }
 
     /// <summary>
-    /// Trims the text and puts "http://" before it unless it already has a scheme or is a path:
-    /// "www.example.com" gives "http://www.example.com". Null gives an empty string.
+    /// Trims the text and puts "http://" before it when that makes a web address (see
+    /// IsUrlCorrectDummy) and it has no scheme and is no path: "www.example.com" gives
+    /// "http://www.example.com", words to search for ("cats", "two words") stay as typed.
+    /// Null gives an empty string.
     /// </summary>
     public static string SimpleUrlCorrection(string aUrl)
     {
       string url = (aUrl ?? string.Empty).Trim();
-      if (url.Length == 0 || _regexScheme.IsMatch(url) || url[0] == '"' || url[0] == '\\')
+      if (url.Length == 0 || _regexScheme.IsMatch(url) || url[0] == '"' || url[0] == '\\' || !IsAddress("http://" + url))
       {
         return url;
       }
@@ -63,9 +65,13 @@ namespace RenmeVio.Core
     /// </summary>
     public static bool IsUrlCorrectDummy(string aUrl)
     {
-      string url = SimpleUrlCorrection(aUrl);
+      return IsAddress(SimpleUrlCorrection(aUrl));
+    }
+
+    private static bool IsAddress(string aUrl)
+    {
       Uri uri;
-      if (url.Length == 0 || Regex.IsMatch(url, @"\s") || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+      if (aUrl.Length == 0 || Regex.IsMatch(aUrl, @"\s") || !Uri.TryCreate(aUrl, UriKind.Absolute, out uri))
       {
         return false;
       }
