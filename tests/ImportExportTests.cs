@@ -72,11 +72,13 @@ namespace RenmeVio.Tests
             Write("Mozilla/Firefox/Profiles/abc.default/bookmarks.html", string.Join("\n",
                 "<!DOCTYPE NETSCAPE-Bookmark-file-1>", "<TITLE>Bookmarks</TITLE>", "<H1>Bookmarks</H1>", "<DL><p>",
                 "    <DT><H3 ADD_DATE=\"1\">News</H3>", "    <DL><p>",
+                "        <DT><H3>Local</H3>", "        <DL><p>",
+                "            <DT><A HREF=\"http://local.example.com/\">Town</A>", "        </DL><p>",
                 "        <DT><A HREF=\"http://news.example.com/\" ADD_DATE=\"1\">Daily News</A>", "    </DL><p>",
                 "    <DT><A HREF=\"http://example.org/\">Example</A>", "</DL><p>"));
             Write("Opera/Opera/profile/opera6.adr", string.Join("\n",
                 "Opera Hotlist version 2.0", "Options: encoding = utf8, version=3", "",
-                "#URL", "\tNAME=Opera", "\tURL=http://www.opera.com/", "",
+                "#URL", "\tNAME=Opera", "\tURL=http://www.opera.com/search?q=opera&lang=en", "",
                 "#FOLDER", "\tNAME=News", "",
                 "#URL", "\tNAME=Daily", "\tURL=http://news.example.com/", "", "-", ""));
 
@@ -91,9 +93,9 @@ namespace RenmeVio.Tests
 
             var sources = Gather(new ImportFavoritesParameters { IsImportFavoritesFirefox = true, IsImportFavoritesOpera = true });
 
-            Assert.Equal("News=[Daily News=http://news.example.com/] Example=http://example.org/",
+            Assert.Equal("News=[Local=[Town=http://local.example.com/] Daily News=http://news.example.com/] Example=http://example.org/",
                 Tree(Find(sources, CulturedStringManager.Source.FavSource_MozillaFirefox)));
-            Assert.Equal("Opera=http://www.opera.com/ News=[Daily=http://news.example.com/]",
+            Assert.Equal("Opera=http://www.opera.com/search?q=opera&lang=en News=[Daily=http://news.example.com/]",
                 Tree(Find(sources, CulturedStringManager.Source.FavSource_Opera)));
             Assert.Equal("Tools=[Wiki=http://wiki.example.com/]", Tree(Find(sources, "TorroRo ver 1.x (Local computer)")));
         }

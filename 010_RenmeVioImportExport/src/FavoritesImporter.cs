@@ -462,6 +462,9 @@ namespace RenmeVio.ImportExport
                     Favorite new_fvt = new Favorite(folderlst[2], "");
                     cur_fvt.AddChild(new_fvt);
                     ParseFirefoxRecur(reader, ref line, ref cur_lvl, new_fvt);
+                    // The subfolder's "</DL>" line ends only the subfolder.
+                    line = reader.ReadLine();
+                    continue;
                 }
 
                 findoffset = line.IndexOf("</DL>");
@@ -544,9 +547,8 @@ namespace RenmeVio.ImportExport
                     {
                         if (line.ToLower().IndexOf("name=") >= 0)
                         {
-                            // Takes only the text between the first and second '=', so a value
-                            // that itself contains '=' is cut short.
-                            name = line.Split('=')[1];
+                            // Takes the whole text after the first '='.
+                            name = line.Substring(line.IndexOf('=') + 1);
                         }
                         line = reader.ReadLine();
                     }
@@ -571,11 +573,11 @@ namespace RenmeVio.ImportExport
                     {
                         if (line.ToLower().IndexOf("name=") >= 0)
                         {
-                            name = line.Split('=')[1];
+                            name = line.Substring(line.IndexOf('=') + 1);
                         }
                         if (line.ToLower().IndexOf("url=") >= 0)
                         {
-                            url = line.Split('=')[1];
+                            url = line.Substring(line.IndexOf('=') + 1);
                         }
                         line = reader.ReadLine();
                     }
