@@ -9,6 +9,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Threading;
 using RenmeVio.Integration.WebService;
 using RenmeVio.Tools;
 using Xunit;
@@ -30,6 +32,7 @@ namespace RenmeVio.Tests
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Proxy = null;
+            request.Timeout = 10000;
             HttpWebResponse response;
             try { response = (HttpWebResponse)request.GetResponse(); }
             catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
@@ -44,7 +47,7 @@ namespace RenmeVio.Tests
         public class Item { public string Name; }
 
         [Fact]
-        public void WebServiceServesADelegateATemplateWithDataAndNotFound()
+        public void WebServiceServesParallelAndDispatcherDelegatesATemplateWithDataAndNotFound()
         {
             string dir = Path.Combine(Path.GetTempPath(), "rv-web-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "Resources", "tpl"));
@@ -58,11 +61,27 @@ namespace RenmeVio.Tests
             Environment.CurrentDirectory = dir;
             int port = FreePort();
             var service = new HttpWebService(port);
+            Dispatcher ui = null;
+            var uiReady = new ManualResetEvent(false);
             try
             {
+                // Each ping answers only once both pings are being handled at the same time.
+                var both = new CountdownEvent(2);
                 service.AddHttpHandler("/ping/", ctx =>
                 {
-                    byte[] b = Encoding.UTF8.GetBytes("pong " + ctx.Request.QueryString["x"]);
+                    both.Signal();
+                    byte[] b = Encoding.UTF8.GetBytes((both.Wait(5000) ? "pong " : "alone ") + ctx.Request.QueryString["x"]);
+                    ctx.Response.OutputStream.Write(b, 0, b.Length);
+                });
+                // A handler run by a Dispatcher on its own thread, as a WPF window's would be; it takes a
+                // moment, and its answer must still reach the client.
+                var uiThread = new Thread(() => { ui = Dispatcher.CurrentDispatcher; uiReady.Set(); Dispatcher.Run(); }) { IsBackground = true };
+                uiThread.Start();
+                uiReady.WaitOne();
+                service.AddHttpHandler("/ui/", ui, DispatcherPriority.Normal, ctx =>
+                {
+                    Thread.Sleep(100);
+                    byte[] b = Encoding.UTF8.GetBytes(Thread.CurrentThread == uiThread ? "on ui" : "elsewhere");
                     ctx.Response.OutputStream.Write(b, 0, b.Length);
                 });
                 var templates = new TemplatesHttpWebHandler("RenmeVio.Templates");
@@ -78,18 +97,19 @@ namespace RenmeVio.Tests
                     try { using (var client = new TcpClient("localhost", port)) break; }
                     catch (SocketException) { Thread.Sleep(100); }
                 }
-                Assert.Equal(HttpStatusCode.OK, Get(root + "/ping/?x=1", out body));
-                Assert.Equal("pong 1", body);
-                Thread.Sleep(200);
+                var pings = new[] { 1, 2 }.Select(x => Task.Run(() => Get(root + "/ping/?x=" + x, out string b) + " " + b)).ToArray();
+                Assert.Equal(new[] { "OK pong 1", "OK pong 2" }, pings.Select(t => t.Result));
+                Assert.Equal(HttpStatusCode.OK, Get(root + "/ui/", out body));
+                Assert.Equal("on ui", body);
                 Assert.Equal(HttpStatusCode.OK, Get(root + "/tpl/hello?q=abc", out body));
                 Assert.Equal("q=abc;name=Alpha", body);
-                Thread.Sleep(200);
                 Assert.Equal(HttpStatusCode.NotFound, Get(root + "/res/missing.css", out body));
                 Assert.Contains("/res/missing.css", body);
             }
             finally
             {
                 service.Dispose();
+                ui?.InvokeShutdown();
                 Environment.CurrentDirectory = oldDir;
                 Directory.Delete(dir, true);
             }

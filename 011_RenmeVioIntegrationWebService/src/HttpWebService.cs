@@ -19,7 +19,6 @@ namespace RenmeVio.Integration.WebService
 		private string baseUrl;
 		private int servicePort;
 		private Thread listener_thread;
-		private BackgroundWorker background_worker;
 
 		private struct BackgroundWorkerParams
 		{
@@ -36,8 +35,6 @@ namespace RenmeVio.Integration.WebService
 			servicePort = Port;
 			baseUrl = String.Format("http://localhost:{0}", servicePort);
 			listener = new HttpListener();
-			background_worker = new BackgroundWorker();
-			background_worker.DoWork += new DoWorkEventHandler(ProcessRequest);
 			instance = this;
 		}
 
@@ -53,7 +50,17 @@ namespace RenmeVio.Integration.WebService
 				{
 					if (HandlerInfo.Dispatcher != null)
 					{
-						HandlerInfo.Dispatcher.BeginInvoke(HandlerInfo.Priority, HandlerInfo.Delegate, context);
+						// Wait until the delegate has answered: the finally below closes the response.
+						// (Dispatcher.Invoke would wait as well, but under Mono it never returns to another thread.)
+						using (ManualResetEvent answered = new ManualResetEvent(false))
+						{
+							HandlerInfo.Dispatcher.BeginInvoke(HandlerInfo.Priority, new ThreadStart(delegate
+							{
+								try { HandlerInfo.Delegate(context); }
+								finally { answered.Set(); }
+							}));
+							answered.WaitOne();
+						}
 					}
 					else
 					{
@@ -123,6 +130,9 @@ namespace RenmeVio.Integration.WebService
 					BackgroundWorkerParams b_params;
 					b_params.Context = context;
 					b_params.HandlerInfo = HandlerInfo;
+					// A worker for each request: requests may overlap.
+					BackgroundWorker background_worker = new BackgroundWorker();
+					background_worker.DoWork += new DoWorkEventHandler(ProcessRequest);
 					background_worker.RunWorkerAsync(b_params);
 				}
 				else
@@ -193,9 +203,6 @@ namespace RenmeVio.Integration.WebService
 
 		public void Dispose()
 		{
-			if (background_worker.IsBusy)
-				background_worker.CancelAsync();
-			background_worker.Dispose();
 			listener.Stop();
 			if (listener_thread != null && listener_thread.ThreadState != ThreadState.Aborted)
 				listener_thread.Abort();
