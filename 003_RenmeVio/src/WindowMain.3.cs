@@ -132,6 +132,9 @@ namespace RenmeVio
             _mainPanelL.AddressBar.ExistingUrls = UserSettings.GetRecentlyVisitedWebsites();
             _mainPanelL.SearchBar.SearchQueries = UserSettings.GetRecentSearchQueries();
             _mainPanelL.LocationBar.Location = LocationManager.GetLocation(UserSettings.CurrentLocationId);
+            // The letters are those of the bar's location: the root of the data when the setting
+            // names none (a new installation). It is stored once chosen, or with the first update.
+            DataManager.SetCurrentLocation(_mainPanelL.LocationBar.Location.Id);
             _mainPanelL.ShowLoginShield();
             AssignSearchProviders();
             AssignMergedShortcutsToLetters();

@@ -710,9 +710,11 @@ namespace RenmeVio
                 // Make sure if location wasn't deleted
                 if ((_mainPanelL.LocationBar != null) &&
                     ((_mainPanelL.LocationBar.Location == null) ||
+                     (_mainPanelL.LocationBar.Location.Id == Guid.Empty) ||
                      (_mainPanelL.LocationBar.Location.Id != TorroRo.Settings.UserSettings.CurrentLocationId)))
                 {
-                    // If the bar has no location yet (the first data came with this update) or the
+                    // If the bar has no location yet (only the empty root that GetLocation gives
+                    // while there are no locations: the first data came with this update) or the
                     // stored location id now differs from the bar, the bar is reset from settings.
                     _mainPanelL.LocationBar.Location = LocationManager.GetLocation(TorroRo.Settings.UserSettings.CurrentLocationId);
                 }
