@@ -8,10 +8,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Resources;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using System.Threading;
 using System.Web.Security;
+using System.Xml.Linq;
 using RenmeVio.Core;
 using RenmeVio.Data;
 using RenmeVio.Data.Events;
@@ -94,6 +96,7 @@ namespace RenmeVio.Tests
     public class DataTests : IClassFixture<StandInServer>
     {
         static readonly Guid Warsaw = new Guid("1c000000-0000-0000-0000-000000000004");
+        const string DraneMexSkin = "0a241fb2-6422-4a4b-88af-4703b7006aff";
         static readonly Guid Polish = new Guid("1a000000-0000-0000-0000-000000000003");
         static readonly Guid Wikipedia = new Guid("5c000000-0000-0000-0000-000000000001");
         static readonly Guid Onet = new Guid("5c000000-0000-0000-0000-000000000005");
@@ -188,6 +191,16 @@ namespace RenmeVio.Tests
             {
                 DataManager.DataFileReadFailed -= failed;
             }
+        }
+
+        [Fact]
+        public void ARegisteredInstallationIsOfferedTheDraneMexSkin()
+        {
+            NewInstallation();
+            // Resources/SkinUsers.xml, as the desktop program reads it.
+            XElement skinUsers = XElement.Load(new ResourceManager("RenmeVio.g", typeof(TorroRo.Settings.UserSettings).Assembly).GetStream("resources/skinusers.xml"));
+            XElement owner = skinUsers.Elements().Single(o => (Guid)o.Attribute("id") == DataManager.InstallationOwnerID);
+            Assert.Contains(owner.Elements(), skin => (string)skin.Attribute("id") == DraneMexSkin);
         }
 
         [Fact]

@@ -68,6 +68,10 @@ namespace RenmeVio.Stubs.Server
 		public readonly List<Versions> Versions = new List<Versions>();
 		public readonly Dictionary<Guid, string> VersionFiles = new Dictionary<Guid, string>();
 		public StoreState State = new StoreState();
+		/// <summary>
+		/// The owner given to registrations that send none (the seed's "owner"; null without one).
+		/// </summary>
+		public Guid? Owner;
 
 		private readonly string _storeFile;
 
@@ -138,6 +142,7 @@ namespace RenmeVio.Stubs.Server
 		{
 			XElement root = XElement.Load(seedFile);
 			DateTime created = (DateTime?)root.Attribute("created") ?? DateTime.UtcNow;
+			Owner = (Guid?)root.Attribute("owner");
 
 			foreach (XElement e in Items(root, "languages"))
 				Add(e, created, new Languages { LanguageCulture = (string)e.Attribute("culture") });

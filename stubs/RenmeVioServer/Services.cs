@@ -139,7 +139,7 @@ namespace RenmeVio.Stubs.Server
 					ObjectID = Guid.NewGuid(),
 					DateCreate = DateTime.UtcNow,
 					RegistrationsUID = Guid.NewGuid(),
-					RegistrationsUserID = iOwner == Guid.Empty ? Guid.NewGuid() : iOwner,
+					RegistrationsUserID = iOwner == Guid.Empty ? Store.Owner ?? Guid.NewGuid() : iOwner,
 					RegistrationsVersionID = known.ObjectID,
 					ObjectState = (int)BaseObjectState.Normal,
 					CurrentState = DataRowState.Unchanged
