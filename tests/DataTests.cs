@@ -95,7 +95,10 @@ namespace RenmeVio.Tests
 
     public class DataTests : IClassFixture<StandInServer>
     {
+        static readonly Guid World = new Guid("1c000000-0000-0000-0000-000000000001");
         static readonly Guid Warsaw = new Guid("1c000000-0000-0000-0000-000000000004");
+        static readonly Guid English = new Guid("1a000000-0000-0000-0000-000000000001");
+        static readonly Guid Google = new Guid("5e000000-0000-0000-0000-000000000001");
         const string DraneMexSkin = "0a241fb2-6422-4a4b-88af-4703b7006aff";
         static readonly Guid Polish = new Guid("1a000000-0000-0000-0000-000000000003");
         static readonly Guid Wikipedia = new Guid("5c000000-0000-0000-0000-000000000001");
@@ -191,6 +194,33 @@ namespace RenmeVio.Tests
             {
                 DataManager.DataFileReadFailed -= failed;
             }
+        }
+
+        [Fact]
+        public void AFirstStartHasTheInitialDataBeforeAnyUpdate()
+        {
+            UpToWpfViews(DataManager.PerformLogout);
+            if (Directory.Exists(_server.DataDir))
+                Directory.Delete(_server.DataDir, true);
+            // What the desktop program does when no data file can be read.
+            EventHandler restore = (s, e) => Infrastructure.RestoreDataFromInitialSource();
+            DataManager.DataFileReadFailed += restore;
+            try
+            {
+                UpToWpfViews(DataManager.CheckDataStorages);
+            }
+            finally
+            {
+                DataManager.DataFileReadFailed -= restore;
+            }
+            Assert.False(DataManager.IsRegistered);
+            Assert.Equal(new[] { "en", "pl", "ru" }, DataManager.Languages.Select(l => l.Culture.Name).OrderBy(n => n));
+            // The bar's location while none is chosen: the root, here a real one.
+            Assert.Equal(World, LocationManager.GetLocation(Guid.Empty).Id);
+            Assert.Equal("Poland", LocationManager.GetLocation(Warsaw).Parent.Name);
+            DataStorage data = DataStorage.Load();
+            Assert.Equal(English, data.DefaultLanguageID);
+            Assert.Equal(new[] { Google }, data.SearchProvidersList.Where(p => p.SearchProvidersDefault).Select(p => p.ObjectID));
         }
 
         [Fact]
