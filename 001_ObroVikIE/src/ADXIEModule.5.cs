@@ -48,12 +48,12 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_StatusTextChangeDelegate != null && WebBrowserEvents2_SinkHelper.m_StatusTextChangeDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             // When the last helper goes, the connection point's COM reference is
                             // released and both fields are set to null.
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -95,10 +95,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_TitleChangeDelegate != null && WebBrowserEvents2_SinkHelper.m_TitleChangeDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -139,10 +139,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_UpdatePageStatusDelegate != null && WebBrowserEvents2_SinkHelper.m_UpdatePageStatusDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -183,10 +183,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowClosingDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowClosingDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -227,10 +227,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowSetHeightDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowSetHeightDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -271,10 +271,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowSetLeftDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowSetLeftDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -315,10 +315,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowSetResizableDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowSetResizableDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -359,10 +359,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowSetTopDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowSetTopDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -403,10 +403,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowSetWidthDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowSetWidthDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -447,10 +447,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_SetPhishingFilterStatusDelegate != null && WebBrowserEvents2_SinkHelper.m_SetPhishingFilterStatusDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -491,10 +491,10 @@ namespace ObroVik.IE
                         if (WebBrowserEvents2_SinkHelper.m_WindowStateChangedDelegate != null && WebBrowserEvents2_SinkHelper.m_WindowStateChangedDelegate.Equals(value))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
+                            if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -520,9 +520,9 @@ namespace ObroVik.IE
 				// The module is created only to read its collections and settings, and it is
 				// disposed in finally.
 				moduleInstance = Activator.CreateInstance(t) as ADXIEModule;
-				using (ADXRegistry key = ADXRegistry.ClassesRoot.OpenKey("CLSID\\" + itemID, false))
+				using (ADXRegistry key = ADXRegistry.LocalMachine.OpenKey("Software\\Classes\\CLSID\\" + itemID, false))
 				{
-					// An existing CLSID key under HKEY_CLASSES_ROOT is taken as a machine-wide
+					// An existing CLSID key under HKEY_LOCAL_MACHINE\Software\Classes is taken as a machine-wide
 					// registration. Otherwise rootKeyName and rootKey point at the per-user
 					// classes branch.
 					if (key.CurrentKey != null)
