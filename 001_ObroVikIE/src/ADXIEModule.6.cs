@@ -408,10 +408,10 @@ namespace ObroVik.IE {
       string guid = t.GUID.ToString("B");
       try {
         module = Activator.CreateInstance(t) as ADXIEModule;
-        // Finding the CLSID under HKEY_CLASSES_ROOT is what marks the module as registered for all
-        // users. This also sets the static rootKeyName and rootKey that the registration helpers
-        // read.
-        using (OBDELIXRegistry key = OBDELIXRegistry.ClassesRoot.OpenKey(@"CLSID\" + guid, false)) {
+        // Finding the CLSID under HKEY_LOCAL_MACHINE\Software\Classes is what marks the module as
+        // registered for all users. This also sets the static rootKeyName and rootKey that the
+        // registration helpers read.
+        using (OBDELIXRegistry key = OBDELIXRegistry.LocalMachine.OpenKey(@"Software\Classes\CLSID\" + guid, false)) {
           if(key.CurrentKey != null) {
             admin = true;
             rootKeyName = @"HKEY_CLASSES_ROOT\";
@@ -421,8 +421,10 @@ namespace ObroVik.IE {
                 // CodeBase holds a URI, so LocalPath converts it to a file path before its folder
                 // is taken.
                 codeBase = (string)theKey.CurrentKey.GetValue("CodeBase", string.Empty);
-                Uri assi = new Uri(codeBase);
-                codeBase = Path.GetDirectoryName(assi.LocalPath);
+                if(!String.IsNullOrEmpty(codeBase)) {
+                  Uri assi = new Uri(codeBase);
+                  codeBase = Path.GetDirectoryName(assi.LocalPath);
+                }
               }
             }
           }
@@ -434,8 +436,10 @@ namespace ObroVik.IE {
                 using (OBDELIXRegistry theKey = OBDELIXRegistry.OpenSubKey(key0, "InprocServer32", false)) {
                   if(theKey.CurrentKey != null) {
                     codeBase = (string)theKey.CurrentKey.GetValue("CodeBase", string.Empty);
-                    Uri assi = new Uri(codeBase);
-                    codeBase = Path.GetDirectoryName(assi.LocalPath);
+                    if(!String.IsNullOrEmpty(codeBase)) {
+                      Uri assi = new Uri(codeBase);
+                      codeBase = Path.GetDirectoryName(assi.LocalPath);
+                    }
                   }
                 }
               }
@@ -650,7 +654,7 @@ namespace ObroVik.IE {
               string value = string.Empty;
               string[] valueNames = theKey.CurrentKey.GetValueNames();
               for(int i = 0; i < valueNames.Length; i++) {
-                value = (string)theKey.CurrentKey.GetValue(valueNames[i], string.Empty);
+                value = (theKey.CurrentKey.GetValue(valueNames[i], string.Empty) as string) ?? string.Empty;
                 if(Globals.CompareADXStrings(value, moduleTypeName))
                   theKey.CurrentKey.DeleteValue(valueNames[i], false);
               }
@@ -663,7 +667,7 @@ namespace ObroVik.IE {
               string value = string.Empty;
               string[] valueNames = theKey.CurrentKey.GetValueNames();
               for(int i = 0; i < valueNames.Length; i++) {
-                value = (string)theKey.CurrentKey.GetValue(valueNames[i], string.Empty);
+                value = (theKey.CurrentKey.GetValue(valueNames[i], string.Empty) as string) ?? string.Empty;
                 if(Globals.CompareADXStrings(value, moduleTypeName))
                   theKey.CurrentKey.DeleteValue(valueNames[i], false);
               }
