@@ -4067,6 +4067,8 @@ namespace ObroVik.IE
 					while(i<numSinks);
 				}
 				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
 			}
 		}
 
