@@ -163,6 +163,7 @@ namespace RenmeVio
                 // Turns the current Left/Top back into an offset from the bottom-right corner, the
                 // same form DropSpotPosition uses.
                 Point ptDropSpotCorner = new Point(screenDropSpotRight - winDropSpot.Left, screenDropSpotBottom - winDropSpot.Top);
+                Point ptDropSpotOffset = winDropSpot.DropSpotPosition;
 
 
                 //  Check for out of screen
@@ -205,6 +206,13 @@ namespace RenmeVio
                         winDropSpot.DropSpotPosition = new Point(winDropSpot.DropSpotPosition.X, screenDropSpotBottom - 1);
                     }
                 }
+
+                //  Reapply the corner offset with the new size.
+                //----------------------------
+                winDropSpot.DropSpotPosition = ptDropSpotOffset;
+                Point ptOffset = winDropSpot.DropSpotPosition;
+                winDropSpot.Left = SystemParameters.PrimaryScreenWidth - size - ptOffset.X;
+                winDropSpot.Top = SystemParameters.PrimaryScreenHeight - size - ptOffset.Y;
             }
         }
 
