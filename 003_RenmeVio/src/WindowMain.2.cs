@@ -112,7 +112,9 @@ namespace RenmeVio {
             LoginDialog loginDialog = e.OriginalSource as LoginDialog;
             if (loginDialog != null) {
                 User currentUser = loginDialog.CurrentUser;
-                LTEventLog.Write(LTEventLog.MessageType.Session, "Sign in user :" + currentUser.Id);
+                if (currentUser != null) {
+                    LTEventLog.Write(LTEventLog.MessageType.Session, "Sign in user :" + currentUser.Id);
+                }
                 if ((currentUser != null) && (currentUser != User.DefaultUser)) {
                     _backgroundWorker_SignIn = new BackgroundWorker();
                     _backgroundWorker_SignIn.DoWork += BackgroundWorker_SignIn_DoWork;
