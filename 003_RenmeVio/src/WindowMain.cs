@@ -183,7 +183,8 @@ namespace RenmeVio
                     }
                     // The last piece, trimmed, becomes the link name. Empty pieces are dropped by
                     // the split, so "News->->BBC" yields the same two levels as "News->BBC".
-                    newShortcutName = splittedNames[splittedNames.Length - 1].Trim();
+                    if (splittedNames.Length > 0)
+                        newShortcutName = splittedNames[splittedNames.Length - 1].Trim();
                 }
 
                 string newShortcutUrl = shortcutDialog.ShortcutUrl;
@@ -468,6 +469,7 @@ namespace RenmeVio
                         DataManager.SaveData();
 
                         DataManager.RefreshShortcuts();
+                        AssignMergedShortcutsToLetters();
                         DataManager.PerformBackgroundCommit();
 
                         MessageBox.Show(CulturedStringManager.Source.DeleteShortcut_ResultMessage, CulturedStringManager.Source.DeleteShortcut_Caption, MessageBoxButton.OK, MessageBoxImage.Asterisk);
