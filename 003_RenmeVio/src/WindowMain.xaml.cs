@@ -280,9 +280,9 @@ namespace RenmeVio
             /// <param name="e">Message event arguments.</param>
             private void MainPanel_CallLocationDialog(Object sender, RoutedEventArgs e)
             {
-                // Here sender, not OriginalSource, is expected to be the LocationBarL. If it is
-                // anything else, no dialog opens.
-                LocationBarL locationBar = sender as LocationBarL;
+                // This is a routed event. OriginalSource is the LocationBarL that raised it. If it
+                // is anything else, no dialog opens.
+                LocationBarL locationBar = e.OriginalSource as LocationBarL;
                 if (locationBar != null)
                 {
                     LocationDialog locationDialog = CreateAndSetup_LocationDialog();
@@ -1012,8 +1012,27 @@ namespace RenmeVio
                 {
                     return; // no further actions needed
                 }
-                // e.Result throws if DoWork threw, so this line fails instead of reporting the
-                // error. The e.Error check below only matters when a worker error leaves a result.
+                // e.Result throws if DoWork threw, so a worker error is handled before reading it,
+                // and the open pre-import dialog is closed as failed.
+                if (e.Error != null)
+                {
+                    LTEventLog.Write(MessageType.Error,
+                        "Error occured while building favorites list: " + e.Error.Message);
+                    PreImportDialog failedDialog = null;
+                    foreach (Window win in SubwindowsManager.OpenedSubWindows)
+                    {
+                        failedDialog = win as PreImportDialog;
+                        if (failedDialog != null)
+                        {
+                            break;
+                        }
+                    }
+                    if (failedDialog != null)
+                    {
+                        failedDialog.DoClose(false);
+                    }
+                    return;
+                }
                 ImportFavoritesAux buildAux = e.Result as ImportFavoritesAux;
                 if ((buildAux != null) &&
                     (buildAux.PreImpDialog != null))
