@@ -48,5 +48,8 @@ namespace mshtml
 
         [DispId(-2147417085)]
         string innerText { get; }
+
+        [DispId(-2147418104)]
+        IHTMLElement parentElement { get; }
     }
 }

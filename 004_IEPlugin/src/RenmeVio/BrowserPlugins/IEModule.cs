@@ -173,15 +173,23 @@ namespace RenmeVio.BrowserPlugins
         {
             HTMLDocument doc = htmlDoc as HTMLDocument;
             // The menu item is registered only for the on-link context, so the event source is the
-            // clicked link element.
+            // clicked link element or one of its descendants.
             IHTMLElement currentElement = doc.parentWindow.@event.srcElement;
+            while (currentElement != null && string.IsNullOrEmpty(currentElement.getAttribute("href", 0) as string))
+            {
+                currentElement = currentElement.parentElement;
+            }
+            if (currentElement == null)
+            {
+                return;
+            }
             string url = String.Empty;
             url = (string)currentElement.getAttribute("href", 0);
             string title = (string)currentElement.getAttribute("title", 0);
             // Uses the link text when there is no title attribute, keeping at most 75 characters.
             if (string.IsNullOrEmpty(title))
             {
-                title = currentElement.innerText;
+                title = currentElement.innerText ?? string.Empty;
                 if (title.Length > 75)
                 {
                     title = title.Substring(0, 75);
