@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IdentityModel.Selectors;
 using System.Security.Cryptography.X509Certificates;
 
@@ -60,7 +61,7 @@ namespace RenmeVio.Communication.ServiceModel
             {
                 foreach (X509Certificate2 trustedCert in _trustedCertificates)
                 {
-                    if (certificate.Equals(trustedCert))
+                    if (trustedCert != null && certificate.RawData.SequenceEqual(trustedCert.RawData))
                     {
                         // it's trusted certificate, validation is successful
                         return;
