@@ -109,8 +109,7 @@ namespace RenmeVio.Core
     /// </summary>
     public void RemoveParent()
     {
-      // Precondition: the label has a parent. _parent is not cleared here; AddChild reassigns it
-      // right after.
+      // Precondition: the label has a parent. _parent is cleared once the label is detached.
       bool boolChildRemoved = _parent.Children.Remove(this);
 
       if (boolChildRemoved)
@@ -118,6 +117,7 @@ namespace RenmeVio.Core
         // Once the last child is gone, the parent falls back to the shared empty list.
         _parent.CompactChildrenList();
       }
+      _parent = null;
     }
 
     /// <summary>
