@@ -19,7 +19,7 @@ namespace RenmeVio.Core
   {
     #region Fields
     /// <summary>
-    /// Set only through AddChild and RemoveParent, so that the parent pointer and the parent's
+    /// Set only through AddChild, RemoveParent and ClearChildren, so that the parent pointer and the parent's
     /// children list agree.
     /// </summary>
     private Shortcut _parent;
@@ -438,6 +438,10 @@ namespace RenmeVio.Core
     /// </summary>
     public void ClearChildren()
     {
+      foreach (Shortcut child in _children)
+      {
+        child._parent = null;
+      }
       _children = _emptyListShortcuts;
       OnPropertyChanged("Children");
     }
