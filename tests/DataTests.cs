@@ -185,6 +185,11 @@ namespace RenmeVio.Tests
                 Assert.Equal(owner, DataManager.InstallationOwnerID);
                 Assert.Equal(0, failures);
 
+                File.Delete(Path.Combine(_server.DataDir, "Data.dat"));
+                UpToWpfViews(DataManager.CheckDataStorages);
+                Assert.Equal(owner, DataManager.InstallationOwnerID);
+                Assert.Equal(0, failures);
+
                 File.WriteAllText(Path.Combine(_server.DataDir, "Data.bak"), "damaged");
                 UpToWpfViews(DataManager.CheckDataStorages);
                 Assert.Equal(1, failures);

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using RenmeVio.Communication.ServiceModel.Utilities;
+using RenmeVio.Data;
 using RenmeVio.LORRAVAN;
 using Xunit;
 
@@ -41,6 +43,22 @@ namespace RenmeVio.Tests
             var sc = new Shortcuts { CurrentState = DataRowState.Unchanged };
             sc.ShortcutLabelsID.Add(Guid.NewGuid());
             Assert.Equal(DataRowState.Modified, sc.CurrentState);
+        }
+
+        [Fact]
+        public void CommitGroupsJoinedThroughAnEntryTheyPulledInAreSentOnce()
+        {
+            var user = new Users { ObjectID = Guid.NewGuid() };
+            var storage = new DataStorage();
+            Action<Guid, Guid?> queue = (id, parent) => storage.CommitObject(
+                new Shortcuts { ObjectID = id, ShortcutParentID = parent, DateEdit = DateTime.UtcNow, UserCreate = user.ObjectID });
+            Guid z = Guid.NewGuid(), x = Guid.NewGuid(), y = Guid.NewGuid();
+            // z and x open groups; x pulls in its parent y, whose parent is z.
+            queue(z, null);
+            queue(x, y);
+            queue(y, z);
+            List<BaseObject> group = Assert.Single(storage.ExtractCommitedObjects(user));
+            Assert.Equal(new[] { z, y, x }, group.Select(o => o.ObjectID));
         }
 
         [Fact]

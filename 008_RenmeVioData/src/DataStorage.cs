@@ -176,12 +176,22 @@ namespace RenmeVio.Data
             {
                 // The main file is tried first. If it cannot be read, the backup file is tried. If
                 // both fail, the exception is logged and rethrown.
-                using (FileStream fs = Infrastructure.GetIsolatesStorageFileStream_Data(FileMode.Open))
+                DataStorage ds = null;
+                try
                 {
-                    DataStorage ds = LoadFromStream(fs);
-                    // Closing before opening the backup is harmless; the using block disposes the
-                    // stream again.
-                    fs.Close();
+                    using (FileStream fs = Infrastructure.GetIsolatesStorageFileStream_Data(FileMode.Open))
+                    {
+                        ds = LoadFromStream(fs);
+                        // Closing explicitly is harmless; the using block disposes the
+                        // stream again.
+                        fs.Close();
+                    }
+                }
+                catch (Exception exMain)
+                {
+                    LTEventLog.Write(LTEventLog.MessageType.ERROR, "Unable to open data file: " + exMain.Message);
+                }
+                {
                     if (ds == null)
                     {
                         using (FileStream fs2 = Infrastructure.GetIsolatesStorageFileStream_DataBackup(FileMode.Open))
@@ -220,8 +230,13 @@ namespace RenmeVio.Data
                 // file.
                 using (FileStream fs = Infrastructure.GetIsolatesStorageFileStream_DataBackup(FileMode.Create))
                 {
+                    ds._hasChanged = true;
                     SaveToStream(ds, fs);
                     fs.Close();
+                }
+                if (ds._hasChanged)
+                {
+                    throw new Exception("Can not write backup data file");
                 }
                 Infrastructure.SaveDataFromBackup();
                 // Failures are logged but not thrown. HasUnsavedData stays true when saving fails
@@ -725,7 +740,7 @@ namespace RenmeVio.Data
                 // member is repointed, so all members of a merged group share one list instance.
                 Dictionary<Guid, List<BaseObject>> crossRefCheckDictionary = new Dictionary<Guid, List<BaseObject>>();
                 // Holds the IDs of the entries that opened a group. An opener is dropped from here
-                // once its group merges through a reference, so each surviving group is emitted
+                // once its group is absorbed by another, so each surviving group is emitted
                 // once through its remaining key.
                 Dictionary<Guid, List<BaseObject>> newGroups = new Dictionary<Guid, List<BaseObject>>();
                 foreach (BaseObject bObj in _objectsToCommit.Values)
@@ -772,15 +787,16 @@ namespace RenmeVio.Data
                                 foreach (BaseObject xobj in anotherResult)
                                 {
                                     crossRefCheckDictionary[xobj.ObjectID] = currentResult;
+                                    // The current entry's group has absorbed another. Dropping
+                                    // the absorbed opener's key from newGroups keeps the merged
+                                    // list from being emitted twice. For example, if A opens a
+                                    // group, B opens one, and B references A, only B's key
+                                    // remains, and its list holds B and A.
+                                    if (newGroups.ContainsKey(xobj.ObjectID))
+                                    {
+                                        newGroups.Remove(xobj.ObjectID);
+                                    }
                                 }
-                            }
-                            // The current entry's group has absorbed or joined another. Dropping
-                            // its key from newGroups keeps the merged list from being emitted
-                            // twice. For example, if A opens a group, B opens one, and B
-                            // references A, only A's key remains, and its list holds B and A.
-                            if (newGroups.ContainsKey(bObj.ObjectID))
-                            {
-                                newGroups.Remove(bObj.ObjectID);
                             }
                         }
                         else
