@@ -276,13 +276,11 @@ namespace RenmeVio.Data
         }
 
         /// <summary>
-        /// The stored record refilled from the view. FillData appends labels, so the record's
-        /// labels are cleared first.
+        /// The stored record refilled from the view.
         /// </summary>
         private static Shortcuts StoredShortcut(Shortcut aShortcut)
         {
             Shortcuts rec = _ds.GetShortcut(aShortcut.Id) ?? new Shortcuts();
-            rec.ShortcutLabelsID.Clear();
             ShortcutUtilities.FillData(aShortcut, ref rec, _curUser);
             return rec;
         }

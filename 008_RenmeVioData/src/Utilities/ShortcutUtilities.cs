@@ -24,10 +24,10 @@ namespace RenmeVio.Data.Utilities
                 sh.ShortcutIconID = null;
 
             // labels
+            sh.ShortcutLabelsID.Clear();
             foreach (Label lbl in aUserShortcut.Labels)
             {
-                // Labels are appended, so filling a record that already holds label ids adds
-                // duplicates.
+                // The record's label ids are replaced by the current set.
                 sh.ShortcutLabelsID.Add(lbl.Id);
             }
             
