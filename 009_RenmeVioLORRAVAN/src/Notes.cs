@@ -27,7 +27,7 @@ namespace RenmeVio.LORRAVAN
         private System.String[] _varNoteText;
         /// <summary>
         /// This is a free-form variant value. It is read in FillProperties and copied in CopyTo,
-        /// but FillData never writes it.
+        /// and written in FillData.
         /// </summary>
         [DataMember(Name="NtTUsID")]
         private System.Object _varNoteToUserID;
@@ -110,6 +110,8 @@ namespace RenmeVio.LORRAVAN
             SetNamedValue("NoteTitle", NoteTitle);
             // Заполняем свойство "Текст сообщения":
             SetNamedValue("NoteText", NoteText);
+            // Заполняем свойство "ID кому":
+            SetNamedValue("NoteToUserID", NoteToUserID ?? DBNull.Value);
         }
         /// <summary>
         /// Функция GetReferences возвращает список объектов на которые есть ссылки из данного объекта
