@@ -49,6 +49,7 @@ namespace RenmeVio.Integration.WebService
 				, extension = String.Empty;
 			string[] parts = null;
 			string text = null;
+			byte[] buffer = null;
 			Stream resource_stream = null;
 
 			parts = file_name.Split('/');
@@ -70,19 +71,20 @@ namespace RenmeVio.Integration.WebService
 			resource_stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource_name);
 			if (resource_stream != null && (_any_extension || _extensions.Contains(extension)))
 			{
-				using (StreamReader reader = new StreamReader(resource_stream))
+				using (BinaryReader reader = new BinaryReader(resource_stream))
 				{
-					text = reader.ReadToEnd();
+					buffer = reader.ReadBytes((int)resource_stream.Length);
 				}
 				resource_stream.Close();
 			}
 			else
 			{
-				text = String.Format("<HTML><Title>Error</Title><BODY>Resource <b>{0}</b> not found</BODY></HTML>", request.Url.LocalPath);
+				text = String.Format("<HTML><Title>Error</Title><BODY>Resource <b>{0}</b> not found</BODY></HTML>", System.Security.SecurityElement.Escape(request.Url.LocalPath));
 				response.StatusCode = (int)HttpStatusCode.NotFound;
 			}
 
-			byte[] buffer = System.Text.Encoding.UTF8.GetBytes(text);
+			if (buffer == null)
+				buffer = System.Text.Encoding.UTF8.GetBytes(text);
 			response.ContentLength64 = buffer.Length;
 			responseStream = response.OutputStream;
 			responseStream.Write(buffer, 0, buffer.Length);
