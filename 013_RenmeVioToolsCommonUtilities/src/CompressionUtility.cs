@@ -13,10 +13,12 @@ namespace RenmeVio.Tools.CommonUtilities
             using (GZipStream sourceGZipStream = new GZipStream(aStream_Destination, System.IO.Compression.CompressionMode.Compress, true))
             {
                 // The whole source is read from its current position in one buffer. It must be
-                // seekable, and a single Read call may return fewer bytes than asked for.
+                // seekable; Read is called until the buffer is full or the source ends.
                 byte[] myBuffer = new byte[aStream_Source.Length];
-                aStream_Source.Read(myBuffer, 0, (int)myBuffer.Length);
-                sourceGZipStream.Write(myBuffer, 0, myBuffer.Length);
+                int myRead = 0, myCount;
+                while (myRead < myBuffer.Length && (myCount = aStream_Source.Read(myBuffer, myRead, myBuffer.Length - myRead)) > 0)
+                    myRead += myCount;
+                sourceGZipStream.Write(myBuffer, 0, myRead);
             }
         }
         public static void DeCompress(Stream aStream_Source, Stream aStream_Destination)
