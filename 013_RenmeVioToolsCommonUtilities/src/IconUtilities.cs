@@ -181,7 +181,14 @@ namespace RenmeVio.Tools.CommonUtilities
                     }
                     // Reached when updates are off or the cache is fresh; a missing file gives
                     // null and the loop goes on.
-                    myIcon = GetIcon(aStoreDir, myIconName);
+                    try
+                    {
+                        myIcon = GetIcon(aStoreDir, myIconName);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
                     if (myIcon != null)
                     {
                         System.Drawing.Bitmap myImage = myIcon.ToBitmap();
@@ -266,7 +273,7 @@ namespace RenmeVio.Tools.CommonUtilities
 
             //on the start menu, there are links with short (~) names inside double quotes
             //if we pass this name as is, this will fail
-            if (FileName.Contains("~")) FileName = FileName.Trim(new char[] { '\"' }); //extractIconEx fails if filename starts with a double quote
+            FileName = FileName.Trim(new char[] { '\"' }); //extractIconEx fails if filename starts with a double quote
 
             IntPtr large, small;
             // Only one icon is requested. If the index does not exist, the handle stays zero and
