@@ -186,7 +186,7 @@ namespace RenmeVio.UI.Controls
 				// text is shown.
 				if (!routedEvArgs.Handled)
 					ShowMessage(Localization.CulturedStringManager.Source.RunUrl_Err_UnknownErrorOccured + _comboBox_Address.Text);
-				else
+				else if (_buttonGo != null)
 					_buttonGo.Focus();
 			}
     }
