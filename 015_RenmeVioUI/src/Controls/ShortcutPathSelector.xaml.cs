@@ -106,12 +106,11 @@ namespace RenmeVio.UI.Controls
                             // when value doesn't exist, force display
                             cb.Text = sc.Name;
                             // and remove comboSelector added
-                            if (c._wrapPanel.Children.Count > 1)
+                            if (c._wrapPanel.Children.Count > cb_level)
                             {
-                                // Removes the child box made when the letter combo's own selection
-                                // changed, so stale children don't sit after a value typed in by
-                                // hand.
-                                c._wrapPanel.Children.RemoveRange(1, 1);
+                                // Removes the child boxes after this combo, so stale children
+                                // don't sit after a value typed in by hand.
+                                c._wrapPanel.Children.RemoveRange(cb_level, c._wrapPanel.Children.Count - cb_level);
                             }
                         }
                         // retrieve new combo availlable for next shortcut
