@@ -97,15 +97,15 @@ namespace RenmeVio.UI
             }
             catch (Exception)
             {
-                FinishInitiaization(false);
+                e.Result = false;
             }
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs on the thread that started the worker, and always passes true, even after a
-            // failure in DoWork.
-            FinishInitiaization(true);
+            // Runs on the thread that started the worker, and passes false after a failure in
+            // DoWork.
+            FinishInitiaization(!(e.Result is bool) || (bool)e.Result);
         }
 
         /// <summary>
