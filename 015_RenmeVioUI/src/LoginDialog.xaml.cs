@@ -330,6 +330,12 @@ namespace RenmeVio.UI
         {
             InitializeComponent();
 
+            // Give each dialog its own list unless one was already assigned.
+            if (ReadLocalValue(StoredUsersProperty) == DependencyProperty.UnsetValue)
+            {
+                StoredUsers = new List<User>();
+            }
+
             IsVisibleChanged += LoginDialog_IsVisibleChanged;
             Closing += LoginDialog_Closing;
 
@@ -480,6 +486,7 @@ namespace RenmeVio.UI
             }
 
             // User's password.
+            _passwordTemp = user.Password;
             user.Password = _passwordBox_UserPassword.Password;
 
             // Set current user.
@@ -516,6 +523,7 @@ namespace RenmeVio.UI
 
         User _userTemp = null;
         bool _bIsNewUserTemp = false;
+        string _passwordTemp = null;
 
         /// <summary>
         /// Complete of user signed.
@@ -527,6 +535,10 @@ namespace RenmeVio.UI
             // changed.
             if (!bIsSuccessfullySigned)
             {
+                if ((_userTemp != null) && !_bIsNewUserTemp)
+                {
+                    _userTemp.Password = _passwordTemp;
+                }
                 CurrentUser = User.DefaultUser;
             }
 
