@@ -17,10 +17,9 @@ namespace RenmeVio.UI.Notifications
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register(nameof(Description), typeof(string), typeof(NotifyDialog), new UIPropertyMetadata(string.Empty));
 
         /// <summary>
-        /// This default list is created once and shared by every dialog that never sets Options, so
-        /// adding to it changes the buttons of all such dialogs.
+        /// The default is null; the Options getter gives each dialog its own list on first access.
         /// </summary>
-        public static readonly DependencyProperty OptionsProperty = DependencyProperty.Register(nameof(Options), typeof(List<NotifyDialogOption>), typeof(NotifyDialog), new UIPropertyMetadata(new List<NotifyDialogOption>()));
+        public static readonly DependencyProperty OptionsProperty = DependencyProperty.Register(nameof(Options), typeof(List<NotifyDialogOption>), typeof(NotifyDialog), new UIPropertyMetadata(null));
         public static readonly DependencyProperty IsDontShowAgainProperty = DependencyProperty.Register(nameof(IsDontShowAgain), typeof(bool), typeof(NotifyDialog), new UIPropertyMetadata(false));
 
         /// <summary>
@@ -80,7 +79,16 @@ namespace RenmeVio.UI.Notifications
         /// </value>
         public List<NotifyDialogOption> Options
         {
-            get => (List<NotifyDialogOption>)GetValue(OptionsProperty);
+            get
+            {
+                var options = (List<NotifyDialogOption>)GetValue(OptionsProperty);
+                if (options == null)
+                {
+                    options = new List<NotifyDialogOption>();
+                    SetValue(OptionsProperty, options);
+                }
+                return options;
+            }
             set => SetValue(OptionsProperty, value);
         }
         /// <summary>
