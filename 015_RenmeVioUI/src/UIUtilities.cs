@@ -71,7 +71,9 @@ namespace RenmeVio.UI
                 }
                 else
                 {
-                    aObject = VisualTreeHelper.GetParent(aObject);
+                    aObject = (aObject is Visual || aObject is System.Windows.Media.Media3D.Visual3D)
+                        ? VisualTreeHelper.GetParent(aObject)
+                        : LogicalTreeHelper.GetParent(aObject);
                 }
             }
 
