@@ -281,6 +281,8 @@ namespace RenmeVio.Wizards
             _pageAutohide.AttachToTop += new RoutedEventHandler(pageAutohide_AttachToTop);
             _pageAutohide.NextPage += new RoutedEventHandler(pageAutohide_NextPage);
             _pageAutohide.Loaded += new RoutedEventHandler(pageAutohide_Loaded);
+            // The page is created lazily, so a value set before creation is copied over here.
+            _pageAutohide.IsAutohide = _isAutohide;
             return _pageAutohide;
         }
 
