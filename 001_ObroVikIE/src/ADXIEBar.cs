@@ -906,7 +906,7 @@ namespace ObroVik.IE {
             if (!ADXIEModule.CurrentInstance.ContainsKey(currentThread)) {
               bool isUserRegistration = false;
               string id = this.GetType().GUID.ToString("B");
-              using (ADXRegistry clsidKey = ADXRegistry.ClassesRoot.OpenKey("CLSID\\" + id, false)) {
+              using (ADXRegistry clsidKey = ADXRegistry.LocalMachine.OpenKey("Software\\Classes\\CLSID\\" + id, false)) {
                 if (clsidKey.CurrentKey != null) {
                   isUserRegistration = true;
                 }

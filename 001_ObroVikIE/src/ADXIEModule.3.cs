@@ -941,6 +941,7 @@ namespace ObroVik.IE
 				}
 				// Released only after the loop, because Unadvise is called through this object.
 				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
 			}
 		}
 
@@ -985,7 +986,7 @@ namespace ObroVik.IE
                             if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate.Equals((Delegate)value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
-                                this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 // iEventSinkHelpersCount was read before RemoveAt, so a value of 1
                                 // means the removed helper was the last one. In that case the
                                 // connection point is released and both fields are cleared. After
@@ -993,7 +994,7 @@ namespace ObroVik.IE
                                 // null.
                                 if (iEventSinkHelpersCount > 1)
                                     break;
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 return;
@@ -1042,10 +1043,10 @@ namespace ObroVik.IE
                             if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate.Equals((Delegate)value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
-                                this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (iEventSinkHelpersCount > 1)
                                     break;
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 return;
@@ -1090,10 +1091,10 @@ namespace ObroVik.IE
                             if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_CommandStateChangeDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_CommandStateChangeDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
-                                this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (iEventSinkHelpersCount > 1)
                                     break;
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 return;
@@ -1138,10 +1139,10 @@ namespace ObroVik.IE
                             if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_DocumentCompleteDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_DocumentCompleteDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
-                                this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (iEventSinkHelpersCount > 1)
                                     break;
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 return;
@@ -1186,10 +1187,10 @@ namespace ObroVik.IE
                             if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_DownloadBeginDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_DownloadBeginDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
-                                this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (iEventSinkHelpersCount > 1)
                                     break;
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 return;

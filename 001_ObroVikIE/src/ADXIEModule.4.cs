@@ -70,7 +70,7 @@ namespace ObroVik.IE
                                 // throws, the sink is already out of the list even though the
                                 // connection point may still hold it.
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 // count is the list size before RemoveAt, so count > 1 means sinks
                                 // remain for this or another event, and the connection stays.
                                 // Example: a list holds one DownloadComplete sink and two
@@ -81,7 +81,7 @@ namespace ObroVik.IE
                                 // The connection point is released only after the Unadvise above,
                                 // because Unadvise needs the live COM object to detach the last
                                 // sink.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 // A released runtime callable wrapper throws
                                 // InvalidComObjectException when used, so the field is cleared.
                                 // Both fields are nulled together, and later add or remove calls
@@ -135,9 +135,9 @@ namespace ObroVik.IE
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 // The cookie passed here is the one stored by Advise in the add
                                 // accessor above, which identifies this single FileDownload sink.
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -183,11 +183,11 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 // If NavigateComplete2 sinks remain but this was the last entry
                                 // overall, count is 1 and the shared connection point is released.
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -236,9 +236,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -285,9 +285,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -333,9 +333,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -381,11 +381,11 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 // Teardown depends on the total number of sinks, not on how many
                                 // OnFullScreen sinks are left.
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -430,9 +430,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -478,11 +478,11 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
                                 // After this release, m_ConnectionPoint is null, so it is set
                                 // before any later accessor can read it.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -528,9 +528,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -576,9 +576,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -624,9 +624,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -671,9 +671,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -720,9 +720,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -767,9 +767,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -815,9 +815,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -863,9 +863,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -910,9 +910,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;
@@ -958,9 +958,9 @@ namespace ObroVik.IE
                             if (@delegate != null && @delegate.Equals(value))
                             {
                                 m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
+                                if (m_ConnectionPoint != null && ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) m_ConnectionPoint.Unadvise(ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
                                 if (count > 1) break;
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                if (m_ConnectionPoint != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
                                 m_aEventSinkHelpers = null;
                                 break;

@@ -1261,13 +1261,13 @@ namespace ObroVik.IE
 								pSink.m_BeforeNavigate2Delegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								// Once the last sink is removed, the connection point is released
 								// and both fields are set to null. After that, every add or remove
 								// on these interface events does nothing.
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1313,10 +1313,10 @@ namespace ObroVik.IE
 								pSink.m_ClientToHostWindowDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1362,10 +1362,10 @@ namespace ObroVik.IE
 								pSink.m_CommandStateChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1411,10 +1411,10 @@ namespace ObroVik.IE
 								pSink.m_DocumentCompleteDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1460,10 +1460,10 @@ namespace ObroVik.IE
 								pSink.m_DownloadBeginDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1509,10 +1509,10 @@ namespace ObroVik.IE
 								pSink.m_DownloadCompleteDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1558,10 +1558,10 @@ namespace ObroVik.IE
 								pSink.m_FileDownloadDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1607,10 +1607,10 @@ namespace ObroVik.IE
 								pSink.m_NavigateComplete2Delegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1656,10 +1656,10 @@ namespace ObroVik.IE
 								pSink.m_NavigateErrorDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1705,10 +1705,10 @@ namespace ObroVik.IE
 								pSink.m_NewWindow2Delegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1754,10 +1754,10 @@ namespace ObroVik.IE
 								pSink.m_NewWindow3Delegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1803,10 +1803,10 @@ namespace ObroVik.IE
 								pSink.m_OnFullScreenDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1852,10 +1852,10 @@ namespace ObroVik.IE
 								pSink.m_OnMenuBarDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1905,10 +1905,10 @@ namespace ObroVik.IE
 								pSink.m_OnQuitDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -1954,10 +1954,10 @@ namespace ObroVik.IE
 								pSink.m_OnStatusBarDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2003,10 +2003,10 @@ namespace ObroVik.IE
 								pSink.m_OnTheaterModeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2052,10 +2052,10 @@ namespace ObroVik.IE
 								pSink.m_OnToolBarDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2101,10 +2101,10 @@ namespace ObroVik.IE
 								pSink.m_OnVisibleDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2150,10 +2150,10 @@ namespace ObroVik.IE
 								pSink.m_PrintTemplateInstantiationDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2199,10 +2199,10 @@ namespace ObroVik.IE
 								pSink.m_PrintTemplateTeardownDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2248,10 +2248,10 @@ namespace ObroVik.IE
 								pSink.m_PrivacyImpactedStateChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2297,10 +2297,10 @@ namespace ObroVik.IE
 								pSink.m_ProgressChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2346,10 +2346,10 @@ namespace ObroVik.IE
 								pSink.m_PropertyChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2395,10 +2395,10 @@ namespace ObroVik.IE
 								pSink.m_SetSecureLockIconDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2444,10 +2444,10 @@ namespace ObroVik.IE
 								pSink.m_StatusTextChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2493,10 +2493,10 @@ namespace ObroVik.IE
 								pSink.m_TitleChangeDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2542,10 +2542,10 @@ namespace ObroVik.IE
 								pSink.m_UpdatePageStatusDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2591,10 +2591,10 @@ namespace ObroVik.IE
 								pSink.m_WindowClosingDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2640,10 +2640,10 @@ namespace ObroVik.IE
 								pSink.m_WindowSetHeightDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2689,10 +2689,10 @@ namespace ObroVik.IE
 								pSink.m_WindowSetLeftDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2738,10 +2738,10 @@ namespace ObroVik.IE
 								pSink.m_WindowSetResizableDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2787,10 +2787,10 @@ namespace ObroVik.IE
 								pSink.m_WindowSetTopDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2836,10 +2836,10 @@ namespace ObroVik.IE
 								pSink.m_WindowSetWidthDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2885,10 +2885,10 @@ namespace ObroVik.IE
 								pSink.m_SetPhishingFilterStatusDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
@@ -2934,10 +2934,10 @@ namespace ObroVik.IE
 								pSink.m_WindowStateChangedDelegate.Equals(value))
 							{
 								m_aEventSinkHelpers.RemoveAt(idx);
-								m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
+								if(m_ConnectionPoint != null && pSink.m_dwCookie != 0) m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
 								if (count <= 1)
 								{
-									Marshal.ReleaseComObject(m_ConnectionPoint);
+									if(m_ConnectionPoint != null) Marshal.ReleaseComObject(m_ConnectionPoint);
 									m_ConnectionPoint = null;
 									m_aEventSinkHelpers = null;
 								}
