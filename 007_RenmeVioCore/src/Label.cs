@@ -137,7 +137,10 @@ namespace RenmeVio.Core
     /// </summary>
     public void ClearChildren()
     {
-      // Only the list is swapped out; the removed children keep their Parent reference.
+      foreach (Label child in _children)
+      {
+        child._parent = null;
+      }
       _children = _emptyListLabels;
     }
 

@@ -419,6 +419,7 @@ namespace RenmeVio.Core
         // raises it a second time.
         _parent.OnPropertyChanged("Children");
       }
+      _parent = null;
     }
 
     /// <summary>
