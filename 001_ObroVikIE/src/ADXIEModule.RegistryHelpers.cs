@@ -11,7 +11,6 @@ namespace ObroVik.IE {
   using System.Resources;
   using System.Runtime.InteropServices;
   using System.Runtime.InteropServices.ComTypes;
-  using OBDELIXRegistry = ObroVik.IE.ADXRegistry;
   #endregion
 
   /// <summary>
@@ -88,24 +87,24 @@ namespace ObroVik.IE {
     /// Exceptions are not passed to the caller, and writes already made stay in place.
     /// </summary>
     static private void RegisterBarItem(ADXIEBarItem item, Type t, string moduleTypeName, bool admin) {
-      OBDELIXRegistry classesKey = null;
-      OBDELIXRegistry prefixKey = null;
+      ADXRegistry classesKey = null;
+      ADXRegistry prefixKey = null;
       // This GUID is upper-cased, unlike the one in RegisterToolBarItem.
       string guid = t.GUID.ToString("B").ToUpper();
 
       try {
         if(admin) {
-          classesKey = OBDELIXRegistry.ClassesRoot;
-          prefixKey = OBDELIXRegistry.LocalMachine;
+          classesKey = ADXRegistry.ClassesRoot;
+          prefixKey = ADXRegistry.LocalMachine;
         }
         else {
-          classesKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
-          prefixKey = OBDELIXRegistry.CurrentUser;
+          classesKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
+          prefixKey = ADXRegistry.CurrentUser;
         }
 
-        using(OBDELIXRegistry subKey = OBDELIXRegistry.CreateSubKey(classesKey, @"CLSID\" + guid)) {
+        using(ADXRegistry subKey = ADXRegistry.CreateSubKey(classesKey, @"CLSID\" + guid)) {
           if(subKey.CurrentKey != null) {
-            using(OBDELIXRegistry subKey0 = OBDELIXRegistry.CreateSubKey(subKey, "Implemented Categories")) {
+            using(ADXRegistry subKey0 = ADXRegistry.CreateSubKey(subKey, "Implemented Categories")) {
               if(subKey0.CurrentKey != null) {
                 ObroVik.IE.ADXIEBar theBar = null;
                 try {
@@ -127,7 +126,7 @@ namespace ObroVik.IE {
                     // All-users registration writes the bar under both HKEY_LOCAL_MACHINE and
                     // HKEY_CURRENT_USER. Per-user registration writes only the latter.
                     if(admin) {
-                      using(OBDELIXRegistry subKey1 = OBDELIXRegistry.LocalMachine.CreateKey(@"Software\Microsoft\Internet Explorer\Explorer Bars\" + guid)) {
+                      using(ADXRegistry subKey1 = ADXRegistry.LocalMachine.CreateKey(@"Software\Microsoft\Internet Explorer\Explorer Bars\" + guid)) {
                         if(subKey1.CurrentKey != null)	{
                           subKey1.CurrentKey.SetValue(string.Empty, moduleTypeName);
                           if(item.DockPosition == ADXIEDockPosition.Vertical) {
@@ -154,7 +153,7 @@ namespace ObroVik.IE {
                         }
                       }
                     }
-                    using(OBDELIXRegistry subKey1 = OBDELIXRegistry.CurrentUser.CreateKey(@"Software\Microsoft\Internet Explorer\Explorer Bars\" + guid)) {
+                    using(ADXRegistry subKey1 = ADXRegistry.CurrentUser.CreateKey(@"Software\Microsoft\Internet Explorer\Explorer Bars\" + guid)) {
                       if(subKey1.CurrentKey != null) {
                         subKey1.CurrentKey.SetValue(string.Empty, moduleTypeName);
                         if(item.DockPosition == ADXIEDockPosition.Vertical) {
@@ -178,7 +177,7 @@ namespace ObroVik.IE {
                       }
                     }
                     if(item.AddToolButton) {
-                      using(OBDELIXRegistry subKey1 = OBDELIXRegistry.CreateSubKey(prefixKey, @"SOFTWARE\Microsoft\Internet Explorer\Extensions\" + guid)) {
+                      using(ADXRegistry subKey1 = ADXRegistry.CreateSubKey(prefixKey, @"SOFTWARE\Microsoft\Internet Explorer\Extensions\" + guid)) {
                         if(subKey1.CurrentKey != null) {
                           subKey1.CurrentKey.SetValue(string.Empty, moduleTypeName);
                           subKey1.CurrentKey.SetValue("ButtonText", item.MenuText);
@@ -267,13 +266,13 @@ namespace ObroVik.IE {
                   // The Enum subkeys under the two bar category keys are a per-user cache of
                   // category members. Deleting them makes the bar list get rebuilt. This runs even
                   // when MenuText is empty.
-                  using(OBDELIXRegistry theKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Discardable\PostSetup\Component Categories", true)) {
+                  using(ADXRegistry theKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Discardable\PostSetup\Component Categories", true)) {
                     if(theKey.CurrentKey != null)	{
-                      using(OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(theKey, "{00021493-0000-0000-C000-000000000046}", true)) {
+                      using(ADXRegistry theKey0 = ADXRegistry.OpenSubKey(theKey, "{00021493-0000-0000-C000-000000000046}", true)) {
                         if(theKey0.CurrentKey != null)
                           theKey0.CurrentKey.DeleteSubKey("Enum", false);
                       }
-                      using(OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(theKey, "{00021494-0000-0000-C000-000000000046}", true)) {
+                      using(ADXRegistry theKey0 = ADXRegistry.OpenSubKey(theKey, "{00021494-0000-0000-C000-000000000046}", true)) {
                         if(theKey0.CurrentKey != null)
                           theKey0.CurrentKey.DeleteSubKey("Enum", false);
                       }
@@ -298,14 +297,14 @@ namespace ObroVik.IE {
     /// </summary>
     static private void RegisterToolBarItem(ADXIEToolBarItem item, Type t, string moduleTypeName, bool admin) {
       try {
-        OBDELIXRegistry classesKey = null;
+        ADXRegistry classesKey = null;
         string guid = t.GUID.ToString("B");
         if(admin)
-          classesKey = OBDELIXRegistry.ClassesRoot;
+          classesKey = ADXRegistry.ClassesRoot;
         else
-          classesKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
+          classesKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
 
-        using(OBDELIXRegistry subKey = OBDELIXRegistry.CreateSubKey(classesKey, @"CLSID\" + guid)) {
+        using(ADXRegistry subKey = ADXRegistry.CreateSubKey(classesKey, @"CLSID\" + guid)) {
           if(subKey.CurrentKey != null && !String.IsNullOrEmpty(item.MenuText)) {
             subKey.CurrentKey.SetValue(null, item.MenuText);
             subKey.CurrentKey.SetValue("MenuText", item.MenuText);
@@ -313,7 +312,7 @@ namespace ObroVik.IE {
           }
         }
         if(admin) {
-          using(OBDELIXRegistry subKey = OBDELIXRegistry.LocalMachine.CreateKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar")) {
+          using(ADXRegistry subKey = ADXRegistry.LocalMachine.CreateKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar")) {
             if(subKey.CurrentKey != null) {
               // The value name is the CLSID and the data is the module type name.
               // UnregisterToolBarItems matches on that data.
@@ -322,7 +321,7 @@ namespace ObroVik.IE {
           }
         }
         else {
-          using(OBDELIXRegistry subKey = OBDELIXRegistry.CurrentUser.CreateKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar")) {
+          using(ADXRegistry subKey = ADXRegistry.CurrentUser.CreateKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar")) {
             if(subKey.CurrentKey != null) {
               subKey.CurrentKey.SetValue(guid, moduleTypeName);
             }
@@ -340,14 +339,14 @@ namespace ObroVik.IE {
       Type moduleType, int index, string moduleTypeName, bool admin) {
       try {
         if(!String.IsNullOrEmpty(item.Caption)) {
-          OBDELIXRegistry classesKey = null;
+          ADXRegistry classesKey = null;
           if(admin)
-            classesKey = OBDELIXRegistry.LocalMachine;
+            classesKey = ADXRegistry.LocalMachine;
           else
-            classesKey = OBDELIXRegistry.CurrentUser;
+            classesKey = ADXRegistry.CurrentUser;
           // The key is named by the caption, so items with the same caption share one key and the
           // last write wins.
-          using (OBDELIXRegistry subKey = OBDELIXRegistry.CreateSubKey(classesKey, @"SOFTWARE\Microsoft\Internet Explorer\MenuExt\" + item.Caption)) {
+          using (ADXRegistry subKey = ADXRegistry.CreateSubKey(classesKey, @"SOFTWARE\Microsoft\Internet Explorer\MenuExt\" + item.Caption)) {
             if(subKey.CurrentKey != null) {
               subKey.CurrentKey.SetValue("ModuleType", moduleTypeName);
               // Only the low byte of Contexts is stored. When that byte is zero the value is not
@@ -411,12 +410,12 @@ namespace ObroVik.IE {
         // Finding the CLSID under HKEY_LOCAL_MACHINE\Software\Classes is what marks the module as
         // registered for all users. This also sets the static rootKeyName and rootKey that the
         // registration helpers read.
-        using (OBDELIXRegistry key = OBDELIXRegistry.LocalMachine.OpenKey(@"Software\Classes\CLSID\" + guid, false)) {
+        using (ADXRegistry key = ADXRegistry.LocalMachine.OpenKey(@"Software\Classes\CLSID\" + guid, false)) {
           if(key.CurrentKey != null) {
             admin = true;
             rootKeyName = @"HKEY_CLASSES_ROOT\";
-            rootKey = OBDELIXRegistry.ClassesRoot;
-            using (OBDELIXRegistry theKey = OBDELIXRegistry.OpenSubKey(key, "InprocServer32", false)) {
+            rootKey = ADXRegistry.ClassesRoot;
+            using (ADXRegistry theKey = ADXRegistry.OpenSubKey(key, "InprocServer32", false)) {
               if(theKey.CurrentKey != null) {
                 // CodeBase holds a URI, so LocalPath converts it to a file path before its folder
                 // is taken.
@@ -430,10 +429,10 @@ namespace ObroVik.IE {
           }
           else {
             rootKeyName = @"HKEY_CURRENT_USER\Software\Classes\";
-            rootKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
-            using (OBDELIXRegistry key0 = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Classes\CLSID\" + guid, false)) {
+            rootKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
+            using (ADXRegistry key0 = ADXRegistry.CurrentUser.OpenKey(@"Software\Classes\CLSID\" + guid, false)) {
               if(key0.CurrentKey != null) {
-                using (OBDELIXRegistry theKey = OBDELIXRegistry.OpenSubKey(key0, "InprocServer32", false)) {
+                using (ADXRegistry theKey = ADXRegistry.OpenSubKey(key0, "InprocServer32", false)) {
                   if(theKey.CurrentKey != null) {
                     codeBase = (string)theKey.CurrentKey.GetValue("CodeBase", string.Empty);
                     if(!String.IsNullOrEmpty(codeBase)) {
@@ -456,13 +455,13 @@ namespace ObroVik.IE {
         // from the hive that admin selects.
         if(module.LoadBehavior == ObroVik.IE.ADXIELoadBehavior.lbLoadAtStartup) {
           if(admin) {
-            using(OBDELIXRegistry theKey0 = OBDELIXRegistry.LocalMachine.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects", true)) {
+            using(ADXRegistry theKey0 = ADXRegistry.LocalMachine.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects", true)) {
               if(theKey0.CurrentKey != null)
                 theKey0.CurrentKey.DeleteSubKey(guid, false);
             }
           }
           else
-            using(OBDELIXRegistry theKey0 = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects", true)) {
+            using(ADXRegistry theKey0 = ADXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects", true)) {
               if(theKey0.CurrentKey != null)
                 theKey0.CurrentKey.DeleteSubKey(guid, false);
             }
@@ -479,20 +478,20 @@ namespace ObroVik.IE {
     /// Removes toolbar button entries and the generated icon and script files of the module.
     /// </summary>
     static private void UnregisterCommandItems(string moduleTypeName, string localPath, bool admin) {
-      OBDELIXRegistry prefix = null;
+      ADXRegistry prefix = null;
       try {
         if(admin)
-          prefix = OBDELIXRegistry.LocalMachine;
+          prefix = ADXRegistry.LocalMachine;
         else
-          prefix = OBDELIXRegistry.CurrentUser;
-        using (OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\Extensions", true)) {
+          prefix = ADXRegistry.CurrentUser;
+        using (ADXRegistry theKey0 = ADXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\Extensions", true)) {
           if(theKey0.CurrentKey != null) {
             // Matching names are collected first and deleted only after the scan, once each
             // read-only handle has been closed. A failed delete skips just that key.
             ArrayList deletingKeys = new ArrayList();
             string[] subKeys = theKey0.CurrentKey.GetSubKeyNames();
             for(int i = 0; i < subKeys.Length; i++) {
-              using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
+              using (ADXRegistry subKey = ADXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
                   // Any entry whose default value matches the module type name is removed,
@@ -539,24 +538,24 @@ namespace ObroVik.IE {
     /// bar category cache.
     /// </summary>
     static private void UnregisterBarItems(string moduleTypeName, string localPath, bool admin) {
-      OBDELIXRegistry classes = null;
-      OBDELIXRegistry prefix = null;
+      ADXRegistry classes = null;
+      ADXRegistry prefix = null;
       if(admin) {
-        classes = OBDELIXRegistry.ClassesRoot;
-        prefix = OBDELIXRegistry.LocalMachine;
+        classes = ADXRegistry.ClassesRoot;
+        prefix = ADXRegistry.LocalMachine;
       }
       else {
-        classes = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
-        prefix = OBDELIXRegistry.CurrentUser;
+        classes = ADXRegistry.CurrentUser.OpenKey(@"Software\Classes", true);
+        prefix = ADXRegistry.CurrentUser;
       }
       try {
         if(admin) {
-          using (OBDELIXRegistry theKey = OBDELIXRegistry.LocalMachine.OpenKey(@"Software\Microsoft\Internet Explorer\Explorer Bars", true)) {
+          using (ADXRegistry theKey = ADXRegistry.LocalMachine.OpenKey(@"Software\Microsoft\Internet Explorer\Explorer Bars", true)) {
             if(theKey.CurrentKey != null) {
               ArrayList deletingKeys = new ArrayList();
               string[] subKeys = theKey.CurrentKey.GetSubKeyNames();
               for(int i = 0; i < subKeys.Length; i++) {
-                using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
+                using (ADXRegistry subKey = ADXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
                   if (subKey.CurrentKey != null) {
                     string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
                     if(Globals.CompareADXStrings(value, moduleTypeName))
@@ -573,12 +572,12 @@ namespace ObroVik.IE {
             }
           }
         }
-        using (OBDELIXRegistry theKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Internet Explorer\Explorer Bars", true)) {
+        using (ADXRegistry theKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Internet Explorer\Explorer Bars", true)) {
           if(theKey.CurrentKey != null) {
             ArrayList deletingKeys = new ArrayList();
             string[] subKeys = theKey.CurrentKey.GetSubKeyNames();
             for(int i = 0; i < subKeys.Length; i++) {
-              using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
+              using (ADXRegistry subKey = ADXRegistry.OpenSubKey(theKey, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
                   if(Globals.CompareADXStrings(value, moduleTypeName))
@@ -596,12 +595,12 @@ namespace ObroVik.IE {
         }
         // Bar buttons live under Extensions too. Entries already removed by UnregisterCommandItems
         // are simply not found again.
-        using (OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\Extensions", true)) {
+        using (ADXRegistry theKey0 = ADXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\Extensions", true)) {
           if(theKey0.CurrentKey != null) {
             ArrayList deletingKeys = new ArrayList();
             string[] subKeys = theKey0.CurrentKey.GetSubKeyNames();
             for(int i = 0; i < subKeys.Length; i++) {
-              using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
+              using (ADXRegistry subKey = ADXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   string value = (string)subKey.CurrentKey.GetValue(string.Empty, string.Empty);
                   if(Globals.CompareADXStrings(value, moduleTypeName))
@@ -626,13 +625,13 @@ namespace ObroVik.IE {
             catch {}
           }
         }
-        using (OBDELIXRegistry theKey = OBDELIXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Discardable\PostSetup\Component Categories", true)) {
+        using (ADXRegistry theKey = ADXRegistry.CurrentUser.OpenKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Discardable\PostSetup\Component Categories", true)) {
           if(theKey.CurrentKey != null)	{
-            using (OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(theKey, "{00021493-0000-0000-C000-000000000046}", true)) {
+            using (ADXRegistry theKey0 = ADXRegistry.OpenSubKey(theKey, "{00021493-0000-0000-C000-000000000046}", true)) {
               if(theKey0.CurrentKey != null)
                 theKey0.CurrentKey.DeleteSubKey("Enum", false);
             }
-            using (OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(theKey, "{00021494-0000-0000-C000-000000000046}", true)) {
+            using (ADXRegistry theKey0 = ADXRegistry.OpenSubKey(theKey, "{00021494-0000-0000-C000-000000000046}", true)) {
               if(theKey0.CurrentKey != null)
                 theKey0.CurrentKey.DeleteSubKey("Enum", false);
             }
@@ -649,7 +648,7 @@ namespace ObroVik.IE {
     static private void UnregisterToolBarItems(string moduleTypeName, string localPath, bool admin) {
       try {
         if(admin) {
-          using(OBDELIXRegistry theKey = OBDELIXRegistry.LocalMachine.OpenKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar", true)) {
+          using(ADXRegistry theKey = ADXRegistry.LocalMachine.OpenKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar", true)) {
             if(theKey.CurrentKey != null) {
               string value = string.Empty;
               string[] valueNames = theKey.CurrentKey.GetValueNames();
@@ -662,7 +661,7 @@ namespace ObroVik.IE {
           }
         }
         else {
-          using(OBDELIXRegistry theKey = OBDELIXRegistry.CurrentUser.OpenKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar", true)) {
+          using(ADXRegistry theKey = ADXRegistry.CurrentUser.OpenKey(@"SOFTWARE\Microsoft\Internet Explorer\Toolbar", true)) {
             if(theKey.CurrentKey != null) {
               string value = string.Empty;
               string[] valueNames = theKey.CurrentKey.GetValueNames();
@@ -682,19 +681,19 @@ namespace ObroVik.IE {
     /// Removes the module's right-click menu entries and their generated script files.
     /// </summary>
     static private void UnregisterContextMenuCommandItems(string moduleTypeName, string localPath, bool admin) {
-      OBDELIXRegistry prefix = null;
+      ADXRegistry prefix = null;
       try {
         if(admin)
-          prefix = OBDELIXRegistry.LocalMachine;
+          prefix = ADXRegistry.LocalMachine;
         else
-          prefix = OBDELIXRegistry.CurrentUser;
-        using (OBDELIXRegistry theKey0 = OBDELIXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\MenuExt", true)) {
+          prefix = ADXRegistry.CurrentUser;
+        using (ADXRegistry theKey0 = ADXRegistry.OpenSubKey(prefix, @"SOFTWARE\Microsoft\Internet Explorer\MenuExt", true)) {
           if(theKey0.CurrentKey != null) {
             string deletingValue = string.Empty;
             ArrayList deletingKeys = new ArrayList();
             string[] subKeys = theKey0.CurrentKey.GetSubKeyNames();
             for(int i = 0; i < subKeys.Length; i++) {
-              using (OBDELIXRegistry subKey = OBDELIXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
+              using (ADXRegistry subKey = ADXRegistry.OpenSubKey(theKey0, subKeys[i], false)) {
                 if (subKey.CurrentKey != null) {
                   // Context menu entries are matched on their ModuleType value, because their
                   // default value holds the script path.
