@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using APR = ObroVik.IE;
 using static ObroVik.IE.Win32;
 
 namespace ObroVik.IE
@@ -229,7 +228,7 @@ namespace ObroVik.IE
 										index = this.crlByShortcut.IndexOfKey(Globals.ToUpperADXString(sShortcut).Replace("RETURN", "ENTER"));
 								if (index >= 0)
 								{
-									APR.ADXIEKeyboardShortcut item = this.crlByShortcut.GetValueList()[index] as APR.ADXIEKeyboardShortcut;
+									ADXIEKeyboardShortcut item = this.crlByShortcut.GetValueList()[index] as ADXIEKeyboardShortcut;
 									// A disabled shortcut falls through, and the key goes on to
 									// the next hook.
 									if (item.Enabled)
@@ -285,12 +284,12 @@ namespace ObroVik.IE
 		{
 			try
 			{
-                APR.ADXIEKeyboardShortcut item = this.crlByShortcut.GetValueList()[index] as APR.ADXIEKeyboardShortcut;
+                ADXIEKeyboardShortcut item = this.crlByShortcut.GetValueList()[index] as ADXIEKeyboardShortcut;
 				item.DoAction();
 			}
 			catch(Exception ex)
 			{
-                this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+                this.DoError(this, ADXIEExternalException.Wrap(ex));
 			}
 		}
 		internal virtual void DoOnSendMessage(Message msg)
@@ -305,7 +304,7 @@ namespace ObroVik.IE
 				}
 				catch (Exception ex)
 				{
-                    this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+                    this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -321,7 +320,7 @@ namespace ObroVik.IE
 				{
 					// A null target frame or null headers reach the handler as empty strings; url
 					// and postData are passed as they are.
-					APR.ADXIEBeforeNavigate2EventArgs args = new APR.ADXIEBeforeNavigate2EventArgs(pDisp, url, flags, (targetFrameName == null ? string.Empty : targetFrameName.ToString()),
+					ADXIEBeforeNavigate2EventArgs args = new ADXIEBeforeNavigate2EventArgs(pDisp, url, flags, (targetFrameName == null ? string.Empty : targetFrameName.ToString()),
                         postData, (headers == null ? string.Empty : headers.ToString()), cancel);
 					handler(args);
 					// Lets the handler cancel the navigation.
@@ -329,7 +328,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -340,7 +339,7 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIEClientToHostWindowEventArgs args = new APR.ADXIEClientToHostWindowEventArgs(cx, cy);
+					ADXIEClientToHostWindowEventArgs args = new ADXIEClientToHostWindowEventArgs(cx, cy);
 					handler(args);
 					// The handler may change the size that goes back to the browser.
 					cx = args.Cx;
@@ -348,7 +347,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -359,11 +358,11 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					handler((APR.ADXIECommandStateChangeConstants)command, enable);
+					handler((ADXIECommandStateChangeConstants)command, enable);
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -381,7 +380,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -396,7 +395,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -411,7 +410,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -422,13 +421,13 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIEFileDownloadEventArgs args = new APR.ADXIEFileDownloadEventArgs(bActiveDocument, cancel);
+					ADXIEFileDownloadEventArgs args = new ADXIEFileDownloadEventArgs(bActiveDocument, cancel);
 					handler(args);
 					cancel = args.Cancel;
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -439,14 +438,14 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIENavigateComplete2EventArgs args = new APR.ADXIENavigateComplete2EventArgs(pDisp, string.IsNullOrEmpty((string)url) ? string.Empty : url.ToString());
+					ADXIENavigateComplete2EventArgs args = new ADXIENavigateComplete2EventArgs(pDisp, string.IsNullOrEmpty((string)url) ? string.Empty : url.ToString());
 					handler(args);
                     // The handler's Url is written back, so the handler may replace url.
                     url = args.Url;
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -460,14 +459,14 @@ namespace ObroVik.IE
 				{
 					// statusCode must be a boxed int; null or another type throws and is reported
 					// through DoError.
-					APR.ADXIENavigateErrorEventArgs args = new APR.ADXIENavigateErrorEventArgs(pDisp, (url == null ? string.Empty : url.ToString()),
+					ADXIENavigateErrorEventArgs args = new ADXIENavigateErrorEventArgs(pDisp, (url == null ? string.Empty : url.ToString()),
 						(frame == null ? string.Empty : frame.ToString()), ((int)statusCode), cancel);
 					handler(args);
 					cancel = args.Cancel;
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -478,7 +477,7 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIENewWindow2EventArgs args = new APR.ADXIENewWindow2EventArgs(ppDisp, cancel);
+					ADXIENewWindow2EventArgs args = new ADXIENewWindow2EventArgs(ppDisp, cancel);
 					handler(args);
 					// The handler may supply a different browser object through PDisp, and it can
 					// cancel the new window.
@@ -487,7 +486,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -498,7 +497,7 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIENewWindow3EventArgs args = new APR.ADXIENewWindow3EventArgs(ppDisp, cancel, (APR.ADXIENWMF)((int)dwFlags), bstrUrlContext, bstrUrl);
+					ADXIENewWindow3EventArgs args = new ADXIENewWindow3EventArgs(ppDisp, cancel, (ADXIENWMF)((int)dwFlags), bstrUrlContext, bstrUrl);
 					handler(args);
 					// As in DoNewWindow2, the browser object and the cancel flag are written back
 					// from the handler.
@@ -507,7 +506,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -522,7 +521,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -537,7 +536,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -552,7 +551,7 @@ namespace ObroVik.IE
 				}
 				catch (Exception exception)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(exception));
+					this.DoError(this, ADXIEExternalException.Wrap(exception));
 				}
 				
 			}
@@ -573,7 +572,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -588,7 +587,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -603,7 +602,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -618,7 +617,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -633,7 +632,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -648,7 +647,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -663,7 +662,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -678,7 +677,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -693,7 +692,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -704,11 +703,11 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					handler((APR.ADXIESecureLockIconConstants)secureLockIcon);
+					handler((ADXIESecureLockIconConstants)secureLockIcon);
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -723,7 +722,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -738,7 +737,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -752,14 +751,14 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					APR.ADXIEWindowClosingEventArgs args = new APR.ADXIEWindowClosingEventArgs(isChildWindow, cancel);
+					ADXIEWindowClosingEventArgs args = new ADXIEWindowClosingEventArgs(isChildWindow, cancel);
 					handler(args);
 					// Lets the handler keep the window from closing.
 					cancel = args.Cancel;
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -774,7 +773,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -789,7 +788,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -804,7 +803,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -819,7 +818,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -834,7 +833,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -849,7 +848,7 @@ namespace ObroVik.IE
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
@@ -860,11 +859,11 @@ namespace ObroVik.IE
 			{
 				try
 				{
-					handler((APR.ADXIEWindowState)((int)dwWindowStateFlags), (APR.ADXIEWindowState)((int)dwValidFlagsMask));
+					handler((ADXIEWindowState)((int)dwWindowStateFlags), (ADXIEWindowState)((int)dwValidFlagsMask));
 				}
 				catch(Exception ex)
 				{
-					this.DoError(this, APR.ADXIEExternalException.Wrap(ex));
+					this.DoError(this, ADXIEExternalException.Wrap(ex));
 				}
 			}
 		}
