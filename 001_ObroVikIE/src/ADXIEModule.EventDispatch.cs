@@ -889,8 +889,7 @@ namespace ObroVik.IE
 				// This helper carries only the quit callback. DoOnQuit then runs when the browser
 				// quits and detaches every sink.
 				ADXIEModule.ADXIEWebBrowserEvents2_SinkHelper _Module_ADXIEWebBrowserEvents2_SinkHelper = new ADXIEWebBrowserEvents2_SinkHelper();
-				ADXIEOnQuitEventHandler_Internal _Module_ADXIEWebBrowserEvents2_SinkHelper_OnQuitDelegate = new ADXIEOnQuitEventHandler_Internal(this.DoOnQuit);
-				_Module_ADXIEWebBrowserEvents2_SinkHelper.m_OnQuitDelegate = _Module_ADXIEWebBrowserEvents2_SinkHelper_OnQuitDelegate;
+				_Module_ADXIEWebBrowserEvents2_SinkHelper.m_OnQuitDelegate = new ADXIEOnQuitEventHandler_Internal(this.DoOnQuit);
 				this.m_aEventSinkHelpers.Add(_Module_ADXIEWebBrowserEvents2_SinkHelper);
 				// Advises every helper in the list, including ones queued by the add accessors
 				// before the connection point existed. The loop body runs once before the bound is

@@ -389,8 +389,7 @@ namespace ObroVik.IE
                 {
                     // The second BeforeNavigate2 argument is unboxed to int before it is
                     // forwarded; a value of another type throws InvalidCastException here.
-                    int num = (int)objRef2;
-                    this.m_BeforeNavigate2Delegate(obj1, ref objRef1, num, ref objRef3, ref objRef4, ref objRef5, ref flagRef1);
+                    this.m_BeforeNavigate2Delegate(obj1, ref objRef1, (int)objRef2, ref objRef3, ref objRef4, ref objRef5, ref flagRef1);
                 }
             }
             public void ClientToHostWindow(ref int numRef1, ref int numRef2)

@@ -928,10 +928,9 @@ namespace ObroVik.IE
 		        {
 			        // The flags arrive boxed. The unboxing cast needs an int in the box, and any
 			        // other boxed type throws InvalidCastException back to the caller.
-			        int flags = (int) objRef2;
 			        // All ref arguments pass through, so a handler's change to flagRef1 reaches
 			        // the browser.
-			        m_BeforeNavigate2Delegate(obj1, ref objRef1, flags, ref objRef3, 
+			        m_BeforeNavigate2Delegate(obj1, ref objRef1, (int) objRef2, ref objRef3, 
 				        ref objRef4, ref objRef5, ref flagRef1);
 		        }
 	        }
