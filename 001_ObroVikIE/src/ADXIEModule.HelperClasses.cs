@@ -383,34 +383,34 @@ namespace ObroVik.IE
             public ADXIESetPhishingFilterStatusEventHandler_Internal m_SetPhishingFilterStatusDelegate;
             public ADXIEWindowStateChangedEventHandler_Internal m_WindowStateChangedDelegate;
 
-            public void BeforeNavigate2(object obj1, ref object objRef1, ref object objRef2, ref object objRef3, ref object objRef4, ref object objRef5, ref bool flagRef1)
+            public void BeforeNavigate2(object pDisp, ref object url, ref object flags, ref object targetFrameName, ref object postData, ref object headers, ref bool cancel)
             {
                 if (m_BeforeNavigate2Delegate != null)
                 {
                     // The second BeforeNavigate2 argument is unboxed to int before it is
                     // forwarded; a value of another type throws InvalidCastException here.
-                    this.m_BeforeNavigate2Delegate(obj1, ref objRef1, (int)objRef2, ref objRef3, ref objRef4, ref objRef5, ref flagRef1);
+                    this.m_BeforeNavigate2Delegate(pDisp, ref url, (int)flags, ref targetFrameName, ref postData, ref headers, ref cancel);
                 }
             }
-            public void ClientToHostWindow(ref int numRef1, ref int numRef2)
+            public void ClientToHostWindow(ref int cx, ref int cy)
             {
                 if (m_ClientToHostWindowDelegate != null)
                 {
-                    this.m_ClientToHostWindowDelegate(ref numRef1, ref numRef2);
+                    this.m_ClientToHostWindowDelegate(ref cx, ref cy);
                 }
             }
-            public void CommandStateChange(int num1, bool flag1)
+            public void CommandStateChange(int command, bool enable)
             {
                 if (this.m_CommandStateChangeDelegate != null)
                 {
-                    this.m_CommandStateChangeDelegate(num1, flag1);
+                    this.m_CommandStateChangeDelegate(command, enable);
                 }
             }
-            public void DocumentComplete(object obj1, ref object objRef1)
+            public void DocumentComplete(object pDisp, ref object url)
             {
                 if (this.m_DocumentCompleteDelegate != null)
                 {
-                    this.m_DocumentCompleteDelegate(obj1, ref objRef1);
+                    this.m_DocumentCompleteDelegate(pDisp, ref url);
                 }
             }
             public void DownloadBegin()
@@ -427,53 +427,53 @@ namespace ObroVik.IE
                     this.m_DownloadCompleteDelegate();
                 }
             }
-            public void FileDownload(bool bActiveDocument, ref bool flagRef1)
+            public void FileDownload(bool bActiveDocument, ref bool cancel)
             {
                 if (this.m_FileDownloadDelegate != null)
                 {
-                    m_FileDownloadDelegate(bActiveDocument, ref flagRef1);
+                    m_FileDownloadDelegate(bActiveDocument, ref cancel);
                 }
             }
-            public void NavigateComplete2(object obj1, ref object objRef1)
+            public void NavigateComplete2(object pDisp, ref object url)
             {
                 if (this.m_NavigateComplete2Delegate != null)
                 {
-                    m_NavigateComplete2Delegate(obj1, ref objRef1);
+                    m_NavigateComplete2Delegate(pDisp, ref url);
                 }
             }
-            public void NavigateError(object obj1, ref object objRef1, ref object objRef2, ref object objRef3, ref bool flagRef1)
+            public void NavigateError(object pDisp, ref object url, ref object frame, ref object statusCode, ref bool cancel)
             {
                 if (this.m_NavigateErrorDelegate != null)
                 {
-                    this.m_NavigateErrorDelegate(obj1, ref objRef1, ref objRef2, ref objRef3, ref flagRef1);
+                    this.m_NavigateErrorDelegate(pDisp, ref url, ref frame, ref statusCode, ref cancel);
                 }
             }
-            public void NewWindow2(ref object objRef1, ref bool flagRef1)
+            public void NewWindow2(ref object ppDisp, ref bool cancel)
             {
                 if (this.m_NewWindow2Delegate != null)
                 {
-                    this.m_NewWindow2Delegate(ref objRef1, ref flagRef1);
+                    this.m_NewWindow2Delegate(ref ppDisp, ref cancel);
                 }
             }
-            public void NewWindow3(ref object objRef1, ref bool flagRef1, uint num1, string text1, string text2)
+            public void NewWindow3(ref object ppDisp, ref bool cancel, uint dwFlags, string bstrUrlContext, string bstrUrl)
             {
                 if (this.m_NewWindow3Delegate != null)
                 {
-                    m_NewWindow3Delegate(ref objRef1, ref flagRef1, num1, text1, text2);
+                    m_NewWindow3Delegate(ref ppDisp, ref cancel, dwFlags, bstrUrlContext, bstrUrl);
                 }
             }
-            public void OnFullScreen(bool flag1)
+            public void OnFullScreen(bool fullScreen)
             {
                 if (this.m_OnFullScreenDelegate != null)
                 {
-                    this.m_OnFullScreenDelegate(flag1);
+                    this.m_OnFullScreenDelegate(fullScreen);
                 }
             }
-            public void OnMenuBar(bool flag1)
+            public void OnMenuBar(bool menuBar)
             {
                 if (this.m_OnMenuBarDelegate != null)
                 {
-                    this.m_OnMenuBarDelegate(flag1);
+                    this.m_OnMenuBarDelegate(menuBar);
                 }
             }
             public void OnQuit()
@@ -483,137 +483,137 @@ namespace ObroVik.IE
                     this.m_OnQuitDelegate();
                 }
             }
-            public void OnStatusBar(bool flag1)
+            public void OnStatusBar(bool statusBar)
             {
                 if (this.m_OnStatusBarDelegate != null)
                 {
-                    this.m_OnStatusBarDelegate(flag1);
+                    this.m_OnStatusBarDelegate(statusBar);
                 }
             }
-            public void OnTheaterMode(bool flag1)
+            public void OnTheaterMode(bool theaterMode)
             {
                 if (this.m_OnTheaterModeDelegate != null)
                 {
-                    this.m_OnTheaterModeDelegate(flag1);
+                    this.m_OnTheaterModeDelegate(theaterMode);
                 }
             }
-            public void OnToolBar(bool flag1)
+            public void OnToolBar(bool toolBar)
             {
                 if (this.m_OnToolBarDelegate != null)
                 {
-                    this.m_OnToolBarDelegate(flag1);
+                    this.m_OnToolBarDelegate(toolBar);
                 }
             }
-            public void OnVisible(bool flag1)
+            public void OnVisible(bool visible)
             {
                 if (this.m_OnVisibleDelegate != null)
                 {
-                    this.m_OnVisibleDelegate(flag1);
+                    this.m_OnVisibleDelegate(visible);
                 }
             }
-            public void PrintTemplateInstantiation(object obj1)
+            public void PrintTemplateInstantiation(object pDisp)
             {
                 if (this.m_PrintTemplateInstantiationDelegate != null)
                 {
-                    this.m_PrintTemplateInstantiationDelegate(obj1);
+                    this.m_PrintTemplateInstantiationDelegate(pDisp);
                 }
             }
-            public void PrintTemplateTeardown(object obj1)
+            public void PrintTemplateTeardown(object pDisp)
             {
                 if (this.m_PrintTemplateTeardownDelegate != null)
                 {
-                    this.m_PrintTemplateTeardownDelegate(obj1);
+                    this.m_PrintTemplateTeardownDelegate(pDisp);
                 }
             }
-            public void PrivacyImpactedStateChange(bool flag1)
+            public void PrivacyImpactedStateChange(bool impacted)
             {
                 if (this.m_PrivacyImpactedStateChangeDelegate != null)
                 {
-                    this.m_PrivacyImpactedStateChangeDelegate(flag1);
+                    this.m_PrivacyImpactedStateChangeDelegate(impacted);
                 }
             }
-            public void ProgressChange(int num1, int num2)
+            public void ProgressChange(int progress, int progressMax)
             {
                 if (this.m_ProgressChangeDelegate != null)
                 {
-                    this.m_ProgressChangeDelegate(num1, num2);
+                    this.m_ProgressChangeDelegate(progress, progressMax);
                 }
             }
-            public void PropertyChange(string text1)
+            public void PropertyChange(string szProperty)
             {
                 if (this.m_PropertyChangeDelegate != null)
                 {
-                    this.m_PropertyChangeDelegate(text1);
+                    this.m_PropertyChangeDelegate(szProperty);
                 }
             }
-            public void SetSecureLockIcon(int num1)
+            public void SetSecureLockIcon(int secureLockIcon)
             {
                 if (this.m_SetSecureLockIconDelegate != null)
                 {
-                    this.m_SetSecureLockIconDelegate(num1);
+                    this.m_SetSecureLockIconDelegate(secureLockIcon);
                 }
             }
-            public void StatusTextChange(string text1)
+            public void StatusTextChange(string text)
             {
                 if (this.m_StatusTextChangeDelegate != null)
                 {
-                    this.m_StatusTextChangeDelegate(text1);
+                    this.m_StatusTextChangeDelegate(text);
                 }
             }
-            public void TitleChange(string text1)
+            public void TitleChange(string text)
             {
                 if (this.m_TitleChangeDelegate != null)
                 {
-                    this.m_TitleChangeDelegate(text1);
+                    this.m_TitleChangeDelegate(text);
                 }
             }
-            public void UpdatePageStatus(object obj1, ref object objRef1, ref object objRef2)
+            public void UpdatePageStatus(object pDisp, ref object nPage, ref object fDone)
             {
                 if (this.m_UpdatePageStatusDelegate != null)
                 {
-                    this.m_UpdatePageStatusDelegate(obj1, ref objRef1, ref objRef2);
+                    this.m_UpdatePageStatusDelegate(pDisp, ref nPage, ref fDone);
                 }
             }
-            public void WindowClosing(bool flag1, ref bool flagRef1)
+            public void WindowClosing(bool isChildWindow, ref bool cancel)
             {
                 if (this.m_WindowClosingDelegate != null)
                 {
-                    this.m_WindowClosingDelegate(flag1, ref flagRef1);
+                    this.m_WindowClosingDelegate(isChildWindow, ref cancel);
                 }
             }
-            public void WindowSetHeight(int num1)
+            public void WindowSetHeight(int height)
             {
                 if (this.m_WindowSetHeightDelegate != null)
                 {
-                    this.m_WindowSetHeightDelegate(num1);
+                    this.m_WindowSetHeightDelegate(height);
                 }
             }
-            public void WindowSetLeft(int num1)
+            public void WindowSetLeft(int left)
             {
                 if (this.m_WindowSetLeftDelegate != null)
                 {
-                    this.m_WindowSetLeftDelegate(num1);
+                    this.m_WindowSetLeftDelegate(left);
                 }
             }
-            public void WindowSetResizable(bool flag1)
+            public void WindowSetResizable(bool resizable)
             {
                 if (this.m_WindowSetResizableDelegate != null)
                 {
-                    this.m_WindowSetResizableDelegate(flag1);
+                    this.m_WindowSetResizableDelegate(resizable);
                 }
             }
-            public void WindowSetTop(int num1)
+            public void WindowSetTop(int top)
             {
                 if (this.m_WindowSetTopDelegate != null)
                 {
-                    this.m_WindowSetTopDelegate(num1);
+                    this.m_WindowSetTopDelegate(top);
                 }
             }
-            public void WindowSetWidth(int num1)
+            public void WindowSetWidth(int width)
             {
                 if (this.m_WindowSetWidthDelegate != null)
                 {
-                    this.m_WindowSetWidthDelegate(num1);
+                    this.m_WindowSetWidthDelegate(width);
                 }
             }
             public void SetPhishingFilterStatus(int phishingFilterStatus)

@@ -920,42 +920,42 @@ namespace ObroVik.IE
 	        
 	        internal ADXIEWebBrowserEvents2_SinkHelper(){}
 	        
-	        public void BeforeNavigate2(object obj1, ref object objRef1, ref object objRef2, 
-		        ref object objRef3, ref object objRef4, ref object objRef5, 
-		        ref bool flagRef1)
+	        public void BeforeNavigate2(object pDisp, ref object url, ref object flags, 
+		        ref object targetFrameName, ref object postData, ref object headers, 
+		        ref bool cancel)
 	        {
 		        if(m_BeforeNavigate2Delegate != null) 
 		        {
 			        // The flags arrive boxed. The unboxing cast needs an int in the box, and any
 			        // other boxed type throws InvalidCastException back to the caller.
-			        // All ref arguments pass through, so a handler's change to flagRef1 reaches
+			        // All ref arguments pass through, so a handler's change to cancel reaches
 			        // the browser.
-			        m_BeforeNavigate2Delegate(obj1, ref objRef1, (int) objRef2, ref objRef3, 
-				        ref objRef4, ref objRef5, ref flagRef1);
+			        m_BeforeNavigate2Delegate(pDisp, ref url, (int) flags, ref targetFrameName, 
+				        ref postData, ref headers, ref cancel);
 		        }
 	        }
 	        
-	        public void ClientToHostWindow(ref int numRef1, ref int numRef2)
+	        public void ClientToHostWindow(ref int cx, ref int cy)
 	        {
 		        if(m_ClientToHostWindowDelegate != null) 
 		        {
-			        m_ClientToHostWindowDelegate(ref numRef1, ref numRef2);
+			        m_ClientToHostWindowDelegate(ref cx, ref cy);
 		        }
             }
 	        
-	        public void CommandStateChange(int num1, bool flag1)
+	        public void CommandStateChange(int command, bool enable)
 	        {
 		        if(m_CommandStateChangeDelegate != null) 
 		        {
-			        m_CommandStateChangeDelegate(num1, flag1);
+			        m_CommandStateChangeDelegate(command, enable);
 		        }
             }
 	        
-	        public void DocumentComplete(object obj1, ref object objRef1)
+	        public void DocumentComplete(object pDisp, ref object url)
 	        {
 		        if(m_DocumentCompleteDelegate != null) 
 		        {
-			        m_DocumentCompleteDelegate(obj1, ref objRef1);
+			        m_DocumentCompleteDelegate(pDisp, ref url);
 		        }
             }
 	        
@@ -975,61 +975,61 @@ namespace ObroVik.IE
 		        }
             }
 	        
-	        public void FileDownload(bool bActiveDocument, ref bool flagRef1)
+	        public void FileDownload(bool bActiveDocument, ref bool cancel)
 	        {
 		        if(m_FileDownloadDelegate != null) 
 		        {
-			        m_FileDownloadDelegate(bActiveDocument, ref flagRef1);
+			        m_FileDownloadDelegate(bActiveDocument, ref cancel);
 		        }
             }
 	        
-	        public void NavigateComplete2(object obj1, ref object objRef1)
+	        public void NavigateComplete2(object pDisp, ref object url)
 	        {
 		        if(m_NavigateComplete2Delegate != null) 
 		        {
-			        m_NavigateComplete2Delegate(obj1, ref objRef1);
+			        m_NavigateComplete2Delegate(pDisp, ref url);
 		        }
             }
 	        
-	        public void NavigateError(object obj1, ref object objRef1, ref object objRef2, 
-		        ref object objRef3, ref bool flagRef1)
+	        public void NavigateError(object pDisp, ref object url, ref object frame, 
+		        ref object statusCode, ref bool cancel)
 	        {
 		        if(m_NavigateErrorDelegate != null) 
 		        {
-			        m_NavigateErrorDelegate(obj1, ref objRef1, ref objRef2, ref objRef3, 
-				        ref flagRef1);
+			        m_NavigateErrorDelegate(pDisp, ref url, ref frame, ref statusCode, 
+				        ref cancel);
 		        }
             }
 	        
-	        public void NewWindow2(ref object objRef1, ref bool flagRef1)
+	        public void NewWindow2(ref object ppDisp, ref bool cancel)
 	        {
 		        if(m_NewWindow2Delegate != null) 
 		        {
-			        m_NewWindow2Delegate(ref objRef1, ref flagRef1);
+			        m_NewWindow2Delegate(ref ppDisp, ref cancel);
 		        }
             }
 	        
-	        public void NewWindow3(ref object objRef1, ref bool flagRef1, uint num1, string text1, string text2)
+	        public void NewWindow3(ref object ppDisp, ref bool cancel, uint dwFlags, string bstrUrlContext, string bstrUrl)
 	        {
 		        if(m_NewWindow3Delegate != null) 
 		        {
-			        m_NewWindow3Delegate(ref objRef1, ref flagRef1, num1, text1, text2);
+			        m_NewWindow3Delegate(ref ppDisp, ref cancel, dwFlags, bstrUrlContext, bstrUrl);
 		        }
 	        }
 	        
-	        public void OnFullScreen(bool flag1)
+	        public void OnFullScreen(bool fullScreen)
 	        {
 		        if(m_OnFullScreenDelegate != null) 
 		        {
-			        m_OnFullScreenDelegate(flag1);
+			        m_OnFullScreenDelegate(fullScreen);
 		        }
             }
 	        
-	        public void OnMenuBar(bool flag1)
+	        public void OnMenuBar(bool menuBar)
 	        {
 		        if(m_OnMenuBarDelegate != null) 
 		        {
-			        m_OnMenuBarDelegate(flag1);
+			        m_OnMenuBarDelegate(menuBar);
 		        }
             }
 	        
@@ -1041,155 +1041,155 @@ namespace ObroVik.IE
 		        }
             }
 	        
-	        public void OnStatusBar(bool flag1)
+	        public void OnStatusBar(bool statusBar)
 	        {
 		        if(m_OnStatusBarDelegate != null) 
 		        {
-			        m_OnStatusBarDelegate(flag1);
+			        m_OnStatusBarDelegate(statusBar);
 		        }
             }
 	        
-	        public void OnTheaterMode(bool flag1)
+	        public void OnTheaterMode(bool theaterMode)
 	        {
 		        if(m_OnTheaterModeDelegate != null) 
 		        {
-			        m_OnTheaterModeDelegate(flag1);
+			        m_OnTheaterModeDelegate(theaterMode);
 		        }
             }
 	        
-	        public void OnToolBar(bool flag1)
+	        public void OnToolBar(bool toolBar)
 	        {
 		        if(m_OnToolBarDelegate != null) 
 		        {
-			        m_OnToolBarDelegate(flag1);
+			        m_OnToolBarDelegate(toolBar);
 		        }
             }
 	        
-	        public void OnVisible(bool flag1)
+	        public void OnVisible(bool visible)
 	        {
 		        if(m_OnVisibleDelegate != null) 
 		        {
-			        m_OnVisibleDelegate(flag1);
+			        m_OnVisibleDelegate(visible);
 		        }
             }
 	        
-	        public void PrintTemplateInstantiation(object obj1)
+	        public void PrintTemplateInstantiation(object pDisp)
 	        {
 		        if(m_PrintTemplateInstantiationDelegate != null) 
 		        {
-			        m_PrintTemplateInstantiationDelegate(obj1);
+			        m_PrintTemplateInstantiationDelegate(pDisp);
 		        }
             }
 	        
-	        public void PrintTemplateTeardown(object obj1)
+	        public void PrintTemplateTeardown(object pDisp)
 	        {
 		        if(m_PrintTemplateTeardownDelegate != null) 
 		        {
-			        m_PrintTemplateTeardownDelegate(obj1);
+			        m_PrintTemplateTeardownDelegate(pDisp);
 		        }
             }
 	        
-	        public void PrivacyImpactedStateChange(bool flag1)
+	        public void PrivacyImpactedStateChange(bool impacted)
 	        {
 		        if(m_PrivacyImpactedStateChangeDelegate != null) 
 		        {
-			        m_PrivacyImpactedStateChangeDelegate(flag1);
+			        m_PrivacyImpactedStateChangeDelegate(impacted);
 		        }
 	        }
 	        
-	        public void ProgressChange(int num1, int num2)
+	        public void ProgressChange(int progress, int progressMax)
 	        {
 		        if(m_ProgressChangeDelegate != null) 
 		        {
-			        m_ProgressChangeDelegate(num1, num2);
+			        m_ProgressChangeDelegate(progress, progressMax);
 		        }
             }
 	        
-	        public void PropertyChange(string text1)
+	        public void PropertyChange(string szProperty)
 	        {
 		        if(m_PropertyChangeDelegate != null) 
 		        {
-			        m_PropertyChangeDelegate(text1);
+			        m_PropertyChangeDelegate(szProperty);
 		        }
             }
 	        
-	        public void SetSecureLockIcon(int num1)
+	        public void SetSecureLockIcon(int secureLockIcon)
 	        {
 		        if(m_SetSecureLockIconDelegate != null) 
 		        {
-			        m_SetSecureLockIconDelegate(num1);
+			        m_SetSecureLockIconDelegate(secureLockIcon);
 		        }
             }
 	        
-	        public void StatusTextChange(string text1)
+	        public void StatusTextChange(string text)
 	        {
 		        if(m_StatusTextChangeDelegate != null) 
 		        {
-			        m_StatusTextChangeDelegate(text1);
+			        m_StatusTextChangeDelegate(text);
 		        }
             }
 	        
-	        public void TitleChange(string text1)
+	        public void TitleChange(string text)
 	        {
 		        if(m_TitleChangeDelegate != null) 
 		        {
-			        m_TitleChangeDelegate(text1);
+			        m_TitleChangeDelegate(text);
 		        }
             }
 	        
-	        public void UpdatePageStatus(object obj1, ref object objRef1, ref object objRef2)
+	        public void UpdatePageStatus(object pDisp, ref object nPage, ref object fDone)
 	        {
 		        if(m_UpdatePageStatusDelegate != null) 
 		        {
-			        m_UpdatePageStatusDelegate(obj1, ref objRef1, ref objRef2);
+			        m_UpdatePageStatusDelegate(pDisp, ref nPage, ref fDone);
 		        }
             }
 	        
-	        public void WindowClosing(bool flag1, ref bool flagRef1)
+	        public void WindowClosing(bool isChildWindow, ref bool cancel)
 	        {
 		        if(m_WindowClosingDelegate != null) 
 		        {
-			        m_WindowClosingDelegate(flag1, ref flagRef1);
+			        m_WindowClosingDelegate(isChildWindow, ref cancel);
 		        }
             }
 	        
-	        public void WindowSetHeight(int num1)
+	        public void WindowSetHeight(int height)
 	        {
 		        if(m_WindowSetHeightDelegate != null) 
 		        {
-			        m_WindowSetHeightDelegate(num1);
+			        m_WindowSetHeightDelegate(height);
 		        }
             }
 	        
-	        public void WindowSetLeft(int num1)
+	        public void WindowSetLeft(int left)
 	        {
 		        if(m_WindowSetLeftDelegate != null) 
 		        {
-			        m_WindowSetLeftDelegate(num1);
+			        m_WindowSetLeftDelegate(left);
 		        }
             }
 	        
-	        public void WindowSetResizable(bool flag1)
+	        public void WindowSetResizable(bool resizable)
 	        {
 		        if(m_WindowSetResizableDelegate != null) 
 		        {
-			        m_WindowSetResizableDelegate(flag1);
+			        m_WindowSetResizableDelegate(resizable);
 		        }
             }
 	        
-	        public void WindowSetTop(int num1)
+	        public void WindowSetTop(int top)
 	        {
 		        if(m_WindowSetTopDelegate != null) 
 		        {
-			        m_WindowSetTopDelegate(num1);
+			        m_WindowSetTopDelegate(top);
 		        }
             }
 	        
-	        public void WindowSetWidth(int num1)
+	        public void WindowSetWidth(int width)
 	        {
 		        if(m_WindowSetWidthDelegate != null) 
 		        {
-			        m_WindowSetWidthDelegate(num1);
+			        m_WindowSetWidthDelegate(width);
 		        }
 	        }
 	        
