@@ -926,8 +926,8 @@ namespace ObroVik.IE
 						// detached.
 						try
 						{
-							ADXIEWebBrowserEvents2_SinkHelper m_iEventCookie = (ADXIEWebBrowserEvents2_SinkHelper)this.m_aEventSinkHelpers[i];
-							m_ConnectionPoint.Unadvise(m_iEventCookie.m_dwCookie);
+							ADXIEWebBrowserEvents2_SinkHelper sinkHelper = (ADXIEWebBrowserEvents2_SinkHelper)this.m_aEventSinkHelpers[i];
+							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
 						}
 						catch
 						{
