@@ -981,7 +981,7 @@ namespace ObroVik.IE
                         while (true)
                         {
                             ADXIEModule.ADXIEWebBrowserEvents2_SinkHelper _Module_ADXIEWebBrowserEvents2_SinkHelper = (ADXIEModule.ADXIEWebBrowserEvents2_SinkHelper)this.m_aEventSinkHelpers[i];
-                            if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate.Equals((Delegate)value))
+                            if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_BeforeNavigate2Delegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
                                 if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);
@@ -1038,7 +1038,7 @@ namespace ObroVik.IE
                         while (true)
                         {
                             ADXIEModule.ADXIEWebBrowserEvents2_SinkHelper _Module_ADXIEWebBrowserEvents2_SinkHelper = (ADXIEModule.ADXIEWebBrowserEvents2_SinkHelper)this.m_aEventSinkHelpers[i];
-                            if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate.Equals((Delegate)value))
+                            if ((_Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate != null) && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_ClientToHostWindowDelegate.Equals(value))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
                                 if (this.m_ConnectionPoint != null && _Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(_Module_ADXIEWebBrowserEvents2_SinkHelper.m_dwCookie);

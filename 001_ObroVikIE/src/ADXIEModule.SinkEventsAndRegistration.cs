@@ -53,7 +53,7 @@ namespace ObroVik.IE
                             // released and both fields are set to null.
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -98,7 +98,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -142,7 +142,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -186,7 +186,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -230,7 +230,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -274,7 +274,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -318,7 +318,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -362,7 +362,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -406,7 +406,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -450,7 +450,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
@@ -494,7 +494,7 @@ namespace ObroVik.IE
                             if (this.m_ConnectionPoint != null && WebBrowserEvents2_SinkHelper.m_dwCookie != 0) this.m_ConnectionPoint.Unadvise(WebBrowserEvents2_SinkHelper.m_dwCookie);
                             if (this.m_aEventSinkHelpers.Count == 0)
                             {
-                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                                if (this.m_ConnectionPoint != null) Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
                                 this.m_aEventSinkHelpers = null;
                                 break;
