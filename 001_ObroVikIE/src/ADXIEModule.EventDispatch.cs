@@ -104,7 +104,7 @@ namespace ObroVik.IE
             IntPtr currWnd = GetToolBarHWND();
             // Both window procedures are replaced only when this message returns -1. Any other
             // result leaves them untouched.
-            if (Win32.SendMessage(currWnd, 1049u, BUTTON_CID, 0) == -1)
+            if (Win32.SendMessage(currWnd, Win32.TB_COMMANDTOINDEX, BUTTON_CID, 0) == -1)
             {
                 // The delegates are kept in fields so the garbage collector cannot free them while
                 // Windows still calls through their function pointers. SetWindowLong returns the
