@@ -33,7 +33,6 @@ using RenmeVio.UI;
 using RenmeVio.UI.Controls;
 using RenmeVio.Data.Exceptions;
 
-using Media = System.Windows.Media;
 using Image = System.Windows.Controls.Image;
 
 #endregion

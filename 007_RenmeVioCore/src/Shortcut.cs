@@ -5,7 +5,6 @@ using System.Windows.Media.Imaging;
 using System.ComponentModel;
 using RenmeVio.Tools.CommonUtilities;
 using System.Xml.Serialization;
-using int32 = System.Int32;
 
 namespace RenmeVio.Core
 {
