@@ -781,9 +781,9 @@ namespace RenmeVio {
                     // The extension is stripped only when the dot is not the first character. For
                     // example, "notes.txt" becomes "notes", while ".profile" stays unchanged
                     // because LastIndexOf returns 0.
-                    int extLen = name.LastIndexOf('.');
-                    if (extLen > 0) {
-                        name = name.Substring(0, extLen);
+                    int dotIndex = name.LastIndexOf('.');
+                    if (dotIndex > 0) {
+                        name = name.Substring(0, dotIndex);
                     }
 
                     // A .lnk file is resolved to its target through the Windows Script Host
@@ -791,15 +791,15 @@ namespace RenmeVio {
                     // for example "\"C:\\app.exe\" -x". If there is no target, the .lnk path
                     // itself is used, quoted when it contains a space.
                     if (file.Extension == ".lnk") {
-                        IWshRuntimeLibrary.WshShell l_objShl = new IWshRuntimeLibrary.WshShellClass();
-                        IWshRuntimeLibrary.IWshShortcut l_objShl2 = (IWshRuntimeLibrary.IWshShortcut)l_objShl.CreateShortcut(url);
+                        IWshRuntimeLibrary.WshShell wshShell = new IWshRuntimeLibrary.WshShellClass();
+                        IWshRuntimeLibrary.IWshShortcut wshShortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(url);
 
-                        string l_TargetPath = l_objShl2.TargetPath;
-                        if (!string.IsNullOrEmpty(l_TargetPath)) {
-                            if (!string.IsNullOrEmpty(l_objShl2.Arguments)) {
-                                url = string.Format("\"{0}\" {1}", l_TargetPath, l_objShl2.Arguments);
+                        string targetPath = wshShortcut.TargetPath;
+                        if (!string.IsNullOrEmpty(targetPath)) {
+                            if (!string.IsNullOrEmpty(wshShortcut.Arguments)) {
+                                url = string.Format("\"{0}\" {1}", targetPath, wshShortcut.Arguments);
                             } else {
-                                url = string.Format("\"{0}\"", l_TargetPath);
+                                url = string.Format("\"{0}\"", targetPath);
                             }
                         } else {
                             if (url.Contains(" ")) {

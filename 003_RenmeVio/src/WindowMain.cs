@@ -91,12 +91,12 @@ namespace RenmeVio
 
                     // After RefreshShortcuts the dialog and the path selector get the instance
                     // ShortcutManager returns for the new Id, not the local object built above.
-                    Shortcut newCategory1 = ShortcutManager.Current.GetShortcut(newCategory.Id);
-                    shortcutDialog.ParentShortcut = newCategory1;
+                    Shortcut refreshedCategory = ShortcutManager.Current.GetShortcut(newCategory.Id);
+                    shortcutDialog.ParentShortcut = refreshedCategory;
 
                     ShortcutPathSelector pathSelector = shortcutDialog.GetPathSelector();
-                    if (pathSelector != null && pathSelector.CurrentShortcut != newCategory1)
-                        pathSelector.CurrentShortcut = newCategory1;
+                    if (pathSelector != null && pathSelector.CurrentShortcut != refreshedCategory)
+                        pathSelector.CurrentShortcut = refreshedCategory;
                 }
             }
             catch (Exception ex)
@@ -198,17 +198,17 @@ namespace RenmeVio
                     return;
                 }
 
-                Shortcut newShortcut1 = new Shortcut(Guid.NewGuid(), newShortcutName);
-                newShortcut1.Url = newShortcutUrl;
-                newShortcut1.Icon = shortcutDialog.ShortcutIcon;
-                parentShortcut.AddChild(newShortcut1);
+                Shortcut createdShortcut = new Shortcut(Guid.NewGuid(), newShortcutName);
+                createdShortcut.Url = newShortcutUrl;
+                createdShortcut.Icon = shortcutDialog.ShortcutIcon;
+                parentShortcut.AddChild(createdShortcut);
                 // The icon bitmap is built only after the shortcut has a parent.
-                newShortcut1.UpdateIconAdvancedBitmapSource();
+                createdShortcut.UpdateIconAdvancedBitmapSource();
 
                 // The link is opened before the data is saved.
-                LaunchShortcut(shortcutDialog, newShortcut1);
+                LaunchShortcut(shortcutDialog, createdShortcut);
 
-                DataManager.AddUserShortcut(newShortcut1);
+                DataManager.AddUserShortcut(createdShortcut);
                 DataManager.SaveData();
 
                 DataManager.RefreshShortcuts();

@@ -129,15 +129,15 @@ namespace RenmeVio
                 try
                 {
                     // check & action when no Internet connection is failed.
-                    NetworkInterface[] loNetInt = NetworkInterface.GetAllNetworkInterfaces();
+                    NetworkInterface[] networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
                     // The loop does not stop at the first match. Any single non-loopback interface
                     // that is Up is enough to make the result true.
-                    foreach (NetworkInterface loNetInt1 in loNetInt)
+                    foreach (NetworkInterface networkInterface in networkInterfaces)
                     {
                         // Loopback is always Up, so counting it would report the network as
                         // available with no real connection.
-                        if ((loNetInt1.NetworkInterfaceType != NetworkInterfaceType.Loopback) &&
-                            (loNetInt1.OperationalStatus == OperationalStatus.Up))
+                        if ((networkInterface.NetworkInterfaceType != NetworkInterfaceType.Loopback) &&
+                            (networkInterface.OperationalStatus == OperationalStatus.Up))
                         {
                             bRes = true;
                         }
@@ -913,8 +913,8 @@ namespace RenmeVio
                     // The import dialog opens only after the pre-import step reports success,
                     // meaning it closed with true.
                     PreImportDialog preImportDialog = CreateAndSetup_PreImportFavoritesDialog();
-                    bool? bRes2 = preImportDialog.ShowDialog();
-                    if (bRes2 == true)
+                    bool? preImportResult = preImportDialog.ShowDialog();
+                    if (preImportResult == true)
                     {
                         ImportFavoritesDialog importFavoritesDialog = 
                             CreateAndSetup_ImportFavoritesDialog(preImportDialog.AvailableFavoritesSources);

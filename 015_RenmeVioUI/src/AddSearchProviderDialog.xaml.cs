@@ -244,14 +244,14 @@ namespace RenmeVio.UI
             // The check is ordinal and case-sensitive, so "test" in lower case fails here. This
             // runs before the general URL check, so an address missing the placeholder gets that
             // specific message, not the generic one.
-            bool flag = textBoxSearchURLText.Contains("TEST");
-            if (!flag)
+            bool isUrlValid = textBoxSearchURLText.Contains("TEST");
+            if (!isUrlValid)
             {
                 this._popup_ErrorMessage_URLHasNoTEST.IsOpen = true;
                 return;
             }
-            flag = UrlUtility.IsUrlCorrectDummy(textBoxSearchURLText);
-            if (!flag)
+            isUrlValid = UrlUtility.IsUrlCorrectDummy(textBoxSearchURLText);
+            if (!isUrlValid)
             {
                 this._popup_ErrorMessage_WrongURL.IsOpen = true;
                 return;

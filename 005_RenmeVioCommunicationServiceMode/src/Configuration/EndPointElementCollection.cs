@@ -45,11 +45,11 @@ namespace RenmeVio.Communication.ServiceModel.Configuration
         {
             EndPointElement element = null;
 
-            foreach (EndPointElement element2 in this)
+            foreach (EndPointElement candidate in this)
             {
-                if (string.Equals(strKey, element2.Contract, StringComparison.InvariantCultureIgnoreCase))
+                if (string.Equals(strKey, candidate.Contract, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    element = element2;
+                    element = candidate;
                     break;
                 }
             }
