@@ -1037,11 +1037,10 @@ namespace RenmeVio
                 if ((buildAux != null) &&
                     (buildAux.PreImpDialog != null))
                 {
-                    // The name is misleading: the value is true only when no error occurred, and
-                    // it is passed to DoClose as the success flag.
-                    bool isAvailableError = (e.Error == null);
+                    // The value is passed to DoClose as the success flag.
+                    bool isSucceeded = (e.Error == null);
                     buildAux.PreImpDialog.AvailableFavoritesSources = buildAux.Result;
-                    buildAux.PreImpDialog.DoClose(isAvailableError);
+                    buildAux.PreImpDialog.DoClose(isSucceeded);
                 }
             }
 
