@@ -152,8 +152,7 @@ namespace RenmeVio
 
                 //  Raise event.
                 //--------------------
-                RoutedEventArgs e1 = new RoutedEventArgs(DropSpotScaleChangedEvent);
-                winDropSpot.RaiseEvent(e1);
+                winDropSpot.RaiseEvent(new RoutedEventArgs(DropSpotScaleChangedEvent));
 
                 //  Check screen
                 //-------------------
@@ -173,8 +172,7 @@ namespace RenmeVio
                     // Assigning a position reruns coercion and the change callback with the new
                     // size, so Left/Top are recomputed. An offset already at the clamped edge is
                     // nudged by 1 because assigning an equal value raises no change.
-                    var pos1 = winDropSpot.DropSpotPosition;
-                    if (pos1.X == 0)
+                    if (winDropSpot.DropSpotPosition.X == 0)
                     {
                         winDropSpot.DropSpotPosition = new Point(1, winDropSpot.DropSpotPosition.Y);
                     }
@@ -182,8 +180,7 @@ namespace RenmeVio
 
                 if (ptDropSpotCorner.Y < 0)
                 {
-                    var pos2 = winDropSpot.DropSpotPosition;
-                    if (pos2.Y == 0)
+                    if (winDropSpot.DropSpotPosition.Y == 0)
                     {
                         winDropSpot.DropSpotPosition = new Point(winDropSpot.DropSpotPosition.X,1);
                     }
@@ -191,8 +188,7 @@ namespace RenmeVio
 
                 if (ptDropSpotCorner.X >= screenDropSpotRight)
                 {
-                    var pos3 = winDropSpot.DropSpotPosition;
-                    if (pos3.X == screenDropSpotRight)
+                    if (winDropSpot.DropSpotPosition.X == screenDropSpotRight)
                     {
                         winDropSpot.DropSpotPosition = new Point(screenDropSpotRight - 1, winDropSpot.DropSpotPosition.Y);
                     }
@@ -200,8 +196,7 @@ namespace RenmeVio
 
                 if (ptDropSpotCorner.Y >= screenDropSpotBottom)
                 {
-                    var pos4 = winDropSpot.DropSpotPosition;
-                    if (pos4.Y == screenDropSpotBottom)
+                    if (winDropSpot.DropSpotPosition.Y == screenDropSpotBottom)
                     {
                         winDropSpot.DropSpotPosition = new Point(winDropSpot.DropSpotPosition.X, screenDropSpotBottom - 1);
                     }
@@ -283,8 +278,7 @@ namespace RenmeVio
                 winDropSpot.Top  = SystemParameters.PrimaryScreenHeight - size - newValue.Y;
 
                 // Direct routing means only handlers attached to this window receive the event.
-                RoutedEventArgs e1 = new RoutedEventArgs(DropSpotPositionChangedEvent);
-                winDropSpot.RaiseEvent(e1);
+                winDropSpot.RaiseEvent(new RoutedEventArgs(DropSpotPositionChangedEvent));
             }
         }
 
@@ -342,8 +336,7 @@ namespace RenmeVio
         private void DropSpot_HideDropSpot_Click(object sender, RoutedEventArgs e)
         {
             //  Call drop spot hide event for other system feature to control visibility.
-            RoutedEventArgs e1 = new RoutedEventArgs(HideDropSpotEvent);
-            this.RaiseEvent(e1);
+            this.RaiseEvent(new RoutedEventArgs(HideDropSpotEvent));
         }
 
         private void DropSpot_MenuItemSize_Click(object sender, RoutedEventArgs e)
@@ -390,8 +383,7 @@ namespace RenmeVio
             // assignment a real change, so Left/Top get reset.
             if (ptDropSpotCorner.X < 0)
             {
-                var pos1 = DropSpotPosition;
-                if (pos1.X == 0)
+                if (DropSpotPosition.X == 0)
                 {
                     DropSpotPosition = new Point(1,DropSpotPosition.Y);
                 }
@@ -399,8 +391,7 @@ namespace RenmeVio
 
             if (ptDropSpotCorner.Y < 0)
             {
-                var pos2 = DropSpotPosition;
-                if (pos2.Y == 0)
+                if (DropSpotPosition.Y == 0)
                 {
                     DropSpotPosition = new Point(DropSpotPosition.X,1);
                 }
@@ -408,8 +399,7 @@ namespace RenmeVio
 
             if (ptDropSpotCorner.X > screenDropSpotRight)
             {
-                var pos3 = DropSpotPosition;
-                if (pos3.X == screenDropSpotRight)
+                if (DropSpotPosition.X == screenDropSpotRight)
                 {
                     DropSpotPosition = new Point(screenDropSpotRight - 1, DropSpotPosition.Y);
                 }
@@ -417,8 +407,7 @@ namespace RenmeVio
 
             if (ptDropSpotCorner.Y > screenDropSpotBottom)
             {
-                var pos4 = DropSpotPosition;
-                if (pos4.Y == screenDropSpotBottom)
+                if (DropSpotPosition.Y == screenDropSpotBottom)
                 {
                     DropSpotPosition = new Point(DropSpotPosition.X, screenDropSpotBottom - 1);
                 }

@@ -46,8 +46,7 @@ namespace RenmeVio
                     {
                         // An empty or null name is logged and the request is marked handled, so
                         // nothing is created.
-                        string messageNameEmpty = "Name of new category cannot be empty";
-                        LTEventLog.Write(LTEventLog.MessageType.Error, messageNameEmpty);
+                        LTEventLog.Write(LTEventLog.MessageType.Error, "Name of new category cannot be empty");
                         e.Handled = true;
                         return;
                     }
@@ -55,8 +54,7 @@ namespace RenmeVio
                     Shortcut parentShortcut = shortcutDialog.ParentShortcut;
                     if (parentShortcut == null)
                     {
-                        string messageCantIdentifyParentShortcut = "Could not identify parent shortcut";
-                        LTEventLog.Write(LTEventLog.MessageType.Error, messageCantIdentifyParentShortcut);
+                        LTEventLog.Write(LTEventLog.MessageType.Error, "Could not identify parent shortcut");
                         e.Handled = true;
                         return;
                     }
@@ -144,8 +142,7 @@ namespace RenmeVio
                 Shortcut parentShortcut = shortcutDialog.ParentShortcut;
                 if (parentShortcut == null)
                 {
-                    string messageCantIdentifyParentShortcut = "Could not identify parent shortcut";
-                    LTEventLog.Write(LTEventLog.MessageType.Error, messageCantIdentifyParentShortcut);
+                    LTEventLog.Write(LTEventLog.MessageType.Error, "Could not identify parent shortcut");
                     e.Handled = true;
                     return;
                 }
@@ -711,8 +708,7 @@ namespace RenmeVio
 
                     CulturedStringManager.SetCurrentCulture(UserSettings.CurrentCulture);
 
-                    Guid languageId = UserSettings.CurrentLanguageId;
-                    DataManager.SetCurrentLanguage(languageId);
+                    DataManager.SetCurrentLanguage(UserSettings.CurrentLanguageId);
                     AssignMergedShortcutsToLetters();
                 }
             }

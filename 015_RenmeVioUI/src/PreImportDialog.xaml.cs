@@ -428,12 +428,10 @@ namespace RenmeVio.UI
 
 			// Order matters. BeforeBuildFavorites handlers run to completion before
 			// DoBuildFavoritesList is raised, because RaiseEvent calls handlers synchronously.
-			RoutedEventArgs routedEventArgs = new RoutedEventArgs(PreImportDialog.BeforeBuildFavoritesEvent);
-			this.RaiseEvent(routedEventArgs);
+			this.RaiseEvent(new RoutedEventArgs(PreImportDialog.BeforeBuildFavoritesEvent));
 
 
-			RoutedEventArgs routedEventArgs2 = new RoutedEventArgs(PreImportDialog.DoBuildFavoritesListEvent);
-			this.RaiseEvent(routedEventArgs2);
+			this.RaiseEvent(new RoutedEventArgs(PreImportDialog.DoBuildFavoritesListEvent));
 		}
 
 		/// <summary>
