@@ -109,17 +109,17 @@ public class Banners : BaseObject {
 			this.BannersType = (int)GetNamedValue("BannersType");
 			// DBNull.Value is tested before casting because casting DBNull to int? throws. A
 			// missing order becomes null instead.
-			if ((object)GetNamedValue("BannersOrder") != (object)DBNull.Value)
+			if (GetNamedValue("BannersOrder") != DBNull.Value)
 				this.BannersOrder = (int?)GetNamedValue("BannersOrder"); else 
 				this.BannersOrder = null;
 			// The location is a required link, so it is read without a DBNull check.
 			this.BannersLocationID = (System.Guid)GetNamedValue("BannersLocationID");
 			// The start and stop dates are optional. DBNull maps to null, so a banner may have an
 			// open start, an open end, or both.
-			if ((object)GetNamedValue("BannersDateStart") != (object)DBNull.Value)
+			if (GetNamedValue("BannersDateStart") != DBNull.Value)
 				this.BannersDateStart = (System.DateTime?)GetNamedValue("BannersDateStart"); else 
 				this.BannersDateStart = null;
-			if ((object)GetNamedValue("BannersDateStop") != (object)DBNull.Value)
+			if (GetNamedValue("BannersDateStop") != DBNull.Value)
 				this.BannersDateStop = (System.DateTime?)GetNamedValue("BannersDateStop"); else 
 				this.BannersDateStop = null;
 		}
@@ -131,24 +131,24 @@ public class Banners : BaseObject {
 			// The base class writes its columns first. The order of the SetNamedValue calls below
 			// does not matter, because each call is keyed by column name.
 			base.FillData(SetNamedValue);
-			SetNamedValue("BannersURL", (object)this.BannersURL);
-			SetNamedValue("BannersCaption", (object)this.BannersCaption);
-			SetNamedValue("BannersDisplayTime", (object)this.BannersDisplayTime);
-			SetNamedValue("BannersImage", (object)this.BannersImage);
-			SetNamedValue("BannersType", (object)this.BannersType);
+			SetNamedValue("BannersURL", this.BannersURL);
+			SetNamedValue("BannersCaption", this.BannersCaption);
+			SetNamedValue("BannersDisplayTime", this.BannersDisplayTime);
+			SetNamedValue("BannersImage", this.BannersImage);
+			SetNamedValue("BannersType", this.BannersType);
 			// A null order is written as DBNull.Value, which mirrors the DBNull check in
 			// FillProperties. Only the unwrapped int value is passed otherwise.
 			if (this.BannersOrder != null)
-				SetNamedValue("BannersOrder", (object)this.BannersOrder.Value); else
+				SetNamedValue("BannersOrder", this.BannersOrder.Value); else
 				SetNamedValue("BannersOrder", DBNull.Value);
-			SetNamedValue("BannersLocationID", (object)this.BannersLocationID);
+			SetNamedValue("BannersLocationID", this.BannersLocationID);
 			// The same null-to-DBNull mapping as BannersOrder applies to both dates, so a round
 			// trip through FillData and FillProperties keeps null as null.
 			if (this.BannersDateStart != null)
-				SetNamedValue("BannersDateStart", (object)this.BannersDateStart.Value); else
+				SetNamedValue("BannersDateStart", this.BannersDateStart.Value); else
 				SetNamedValue("BannersDateStart", DBNull.Value);
 			if (this.BannersDateStop != null)
-				SetNamedValue("BannersDateStop", (object)this.BannersDateStop.Value); else
+				SetNamedValue("BannersDateStop", this.BannersDateStop.Value); else
 				SetNamedValue("BannersDateStop", DBNull.Value);
 		}
 		/// <summary>
@@ -371,7 +371,7 @@ public class Languages : BaseObject {
 			// InvalidCastException.
 			this.LanguageCulture = (string)GetNamedValue("LanguageCulture");
 			// The server column is optional. DBNull is turned into null before the string cast.
-			if ((object)GetNamedValue("LanguageServer") == (object)DBNull.Value) 
+			if (GetNamedValue("LanguageServer") == DBNull.Value) 
 				this.LanguageServer = null; else
 				this.LanguageServer = (string)GetNamedValue("LanguageServer");
 		}
@@ -381,8 +381,8 @@ public class Languages : BaseObject {
 		/// <param name="GetNamedValue">Функця, через которую происходит заполнение объекта</param>
 		public override void FillData(SetNamedValueFunction SetNamedValue) {
 			base.FillData(SetNamedValue);
-			SetNamedValue("LanguageCulture", (object)this.LanguageCulture);
-			SetNamedValue("LanguageServer", (object)this.LanguageServer);
+			SetNamedValue("LanguageCulture", this.LanguageCulture);
+			SetNamedValue("LanguageServer", this.LanguageServer);
 		}
 		/// <summary>
 		/// Возвращает список ссылок на другие объекты 
@@ -611,8 +611,8 @@ public class Departments : BaseObject {
 		/// <param name="GetNamedValue">Функця, через которую происходит заполнение объекта</param>
 		public override void FillData(SetNamedValueFunction SetNamedValue) {
 			base.FillData(SetNamedValue);
-			SetNamedValue("DepartmentName", (object)this.DepartmentName);
-			SetNamedValue("DepartmentChief", (object)this.DepartmentChief);
+			SetNamedValue("DepartmentName", this.DepartmentName);
+			SetNamedValue("DepartmentChief", this.DepartmentChief);
 		}
 		/// <summary>
 		/// Возвращает список ссылок на другие объекты 
@@ -734,11 +734,11 @@ public class SearchProviders : BaseObject {
 			base.FillProperties(GetNamedValue);
 			this.SearchProvidersCaption = (string)GetNamedValue("SearchProvidersCaption");
 			// The link column is optional. DBNull is turned into null before the string cast.
-			if ((object)GetNamedValue("SearchProvidersLink") == (object)DBNull.Value) 
+			if (GetNamedValue("SearchProvidersLink") == DBNull.Value) 
 				this.SearchProvidersLink = null; else
 				this.SearchProvidersLink = (string)GetNamedValue("SearchProvidersLink");
 			// The icon is an optional link. DBNull maps to null rather than Guid.Empty.
-			if ((object)GetNamedValue("SearchProvidersIcon") != (object)DBNull.Value)
+			if (GetNamedValue("SearchProvidersIcon") != DBNull.Value)
 				this.SearchProvidersIcon = (System.Guid?)GetNamedValue("SearchProvidersIcon"); else 
 				this.SearchProvidersIcon = null;
 			// The default flag is cast straight to bool, so DBNull.Value throws here.
@@ -750,13 +750,13 @@ public class SearchProviders : BaseObject {
 		/// <param name="GetNamedValue">Функця, через которую происходит заполнение объекта</param>
 		public override void FillData(SetNamedValueFunction SetNamedValue) {
 			base.FillData(SetNamedValue);
-			SetNamedValue("SearchProvidersCaption", (object)this.SearchProvidersCaption);
-			SetNamedValue("SearchProvidersLink", (object)this.SearchProvidersLink);
+			SetNamedValue("SearchProvidersCaption", this.SearchProvidersCaption);
+			SetNamedValue("SearchProvidersLink", this.SearchProvidersLink);
 			// A null icon is written as DBNull.Value, and otherwise the unwrapped Guid is written.
 			if (this.SearchProvidersIcon != null)
-				SetNamedValue("SearchProvidersIcon", (object)this.SearchProvidersIcon.Value); else
+				SetNamedValue("SearchProvidersIcon", this.SearchProvidersIcon.Value); else
 				SetNamedValue("SearchProvidersIcon", DBNull.Value);
-			SetNamedValue("SearchProvidersDefault", (object)this.SearchProvidersDefault);
+			SetNamedValue("SearchProvidersDefault", this.SearchProvidersDefault);
 		}
 		/// <summary>
 		/// Возвращает список ссылок на другие объекты 
@@ -900,7 +900,7 @@ public class Friends : Contacts {
 			this.FriendClientID = (System.Guid)GetNamedValue("FriendClientID");
 			// The friend user is optional. DBNull maps to null, so the friend need not correspond
 			// to a user.
-			if ((object)GetNamedValue("FriendUserID") != (object)DBNull.Value)
+			if (GetNamedValue("FriendUserID") != DBNull.Value)
 				this.FriendUserID = (System.Guid?)GetNamedValue("FriendUserID"); else 
 				this.FriendUserID = null;
 		}
@@ -910,10 +910,10 @@ public class Friends : Contacts {
 		/// <param name="GetNamedValue">Функця, через которую происходит заполнение объекта</param>
 		public override void FillData(SetNamedValueFunction SetNamedValue) {
 			base.FillData(SetNamedValue);
-			SetNamedValue("FriendClientID", (object)this.FriendClientID);
+			SetNamedValue("FriendClientID", this.FriendClientID);
 			// A null friend user is written as DBNull.Value.
 			if (this.FriendUserID != null)
-				SetNamedValue("FriendUserID", (object)this.FriendUserID.Value); else
+				SetNamedValue("FriendUserID", this.FriendUserID.Value); else
 				SetNamedValue("FriendUserID", DBNull.Value);
 		}
 		/// <summary>
@@ -1041,7 +1041,7 @@ public class News : BaseObject {
 			// The news type is a required link, so DBNull.Value here throws InvalidCastException.
 			this.NewsType = (System.Guid)GetNamedValue("NewsType");
 			// The language is optional. DBNull maps to null.
-			if ((object)GetNamedValue("NewsLang") != (object)DBNull.Value)
+			if (GetNamedValue("NewsLang") != DBNull.Value)
 				this.NewsLang = (System.Guid?)GetNamedValue("NewsLang"); else 
 				this.NewsLang = null;
 			this.NewsCaption = (string)GetNamedValue("NewsCaption");
@@ -1055,14 +1055,14 @@ public class News : BaseObject {
 		/// <param name="GetNamedValue">Функця, через которую происходит заполнение объекта</param>
 		public override void FillData(SetNamedValueFunction SetNamedValue) {
 			base.FillData(SetNamedValue);
-			SetNamedValue("NewsType", (object)this.NewsType);
+			SetNamedValue("NewsType", this.NewsType);
 			// A null language is written as DBNull.Value.
 			if (this.NewsLang != null)
-				SetNamedValue("NewsLang", (object)this.NewsLang.Value); else
+				SetNamedValue("NewsLang", this.NewsLang.Value); else
 				SetNamedValue("NewsLang", DBNull.Value);
-			SetNamedValue("NewsCaption", (object)this.NewsCaption);
+			SetNamedValue("NewsCaption", this.NewsCaption);
 			// The array itself is handed to SetNamedValue as one object.
-			SetNamedValue("NewsText", (object)this.NewsText);
+			SetNamedValue("NewsText", this.NewsText);
 		}
 		/// <summary>
 		/// Возвращает список ссылок на другие объекты 

@@ -83,7 +83,7 @@ namespace RenmeVio.Tools.CommonUtilities
                 return null;
             // The format is chosen from magic bytes: FF D8 FF means JPEG, and 137 'P' 'N' means
             // PNG. Anything else returns null, and arrays shorter than 3 bytes throw.
-            if (aData[0] == 0xff && (byte)aData[1] == (byte)0xd8 && (byte)aData[2] == (byte)0xff)
+            if (aData[0] == 0xff && aData[1] == 0xd8 && aData[2] == 0xff)
             {
                 using (MemoryStream myStream = new MemoryStream(aData))
                 {
@@ -95,7 +95,7 @@ namespace RenmeVio.Tools.CommonUtilities
                     }
                 }
             }
-            else if (aData[0] == 137 && (byte)aData[1] == (byte)80 && aData[2] == (byte)78)
+            else if (aData[0] == 137 && aData[1] == 80 && aData[2] == 78)
             {
                 using (MemoryStream myStream = new MemoryStream(aData))
                 {

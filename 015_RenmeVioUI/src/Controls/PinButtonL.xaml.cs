@@ -282,7 +282,7 @@ namespace RenmeVio.UI.Controls
             // whatever DockedTo holds.
             if (IsAutohide)
             {
-                _pathPinIcon.RenderTransform = _rotateTransform45 as Transform;
+                _pathPinIcon.RenderTransform = _rotateTransform45;
                 return;
             }
 
@@ -298,19 +298,19 @@ namespace RenmeVio.UI.Controls
 
                 case System.Windows.Controls.Dock.Right:
                 {
-                    _pathPinIcon.RenderTransform = _rotateTransform90 as Transform;
+                    _pathPinIcon.RenderTransform = _rotateTransform90;
                     break;
                 }
 
                 case System.Windows.Controls.Dock.Bottom:
                 {
-                    _pathPinIcon.RenderTransform = _rotateTransform180 as Transform;
+                    _pathPinIcon.RenderTransform = _rotateTransform180;
                     break;
                 }
 
                 case System.Windows.Controls.Dock.Left:
                 {
-                    _pathPinIcon.RenderTransform = _rotateTransform_90 as Transform;
+                    _pathPinIcon.RenderTransform = _rotateTransform_90;
                     break;
                 }
 
