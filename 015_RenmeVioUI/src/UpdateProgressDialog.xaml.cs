@@ -34,17 +34,17 @@ namespace RenmeVio.UI
 		}
 		private IntPtr hwndSourceHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
 		{
-			// 24 and 16 match WM_SHOWWINDOW and WM_CLOSE. On each show, SC_CLOSE in the system
-			// menu is greyed, which also greys the title-bar close button.
-			if (msg == 24)
+			// On each show, SC_CLOSE in the system menu is greyed, which also greys the title-bar
+			// close button.
+			if (msg == WM_SHOWWINDOW)
 			{
 				IntPtr systemMenu = UpdateProgressDialog.GetSystemMenu(hwnd, false);
 				if (systemMenu != IntPtr.Zero)
 				{
-					UpdateProgressDialog.EnableMenuItem(systemMenu, 61536u, 1u);
+					UpdateProgressDialog.EnableMenuItem(systemMenu, SC_CLOSE, MF_GRAYED);
 				}
 			}
-			else if (msg == 16 && this._bIsCantClose)
+			else if (msg == WM_CLOSE && this._bIsCantClose)
 			{
 				// Marked handled, WM_CLOSE never reaches default processing, so Alt+F4 and similar
 				// requests are ignored while the flag is set.
