@@ -159,7 +159,6 @@ public class Banners : BaseObject {
 			// not removed.
 			List<System.Guid> result = new List<System.Guid>();
 			result.AddRange(base.GetReferences());
-			System.Guid _varBannersLocationID = BannersLocationID;
 			// BannersLocationID is added unconditionally, so Guid.Empty is included when no
 			// location has been assigned.
 			result.Add(BannersLocationID);
@@ -620,7 +619,6 @@ public class Departments : BaseObject {
 		public override List<System.Guid> GetReferences() {
 			List<System.Guid> result = new List<System.Guid>();
 			result.AddRange(base.GetReferences());
-			System.Guid _varDepartmentChief = DepartmentChief;
 			// The chief is always added, so Guid.Empty is included when no chief has been
 			// assigned.
 			result.Add(DepartmentChief);
@@ -764,10 +762,9 @@ public class SearchProviders : BaseObject {
 		public override List<System.Guid> GetReferences() {
 			List<System.Guid> result = new List<System.Guid>();
 			result.AddRange(base.GetReferences());
-			System.Guid? _varSearchProvidersIcon = SearchProvidersIcon;
 			// The icon is added only when it has a value, so a provider without an icon
 			// contributes nothing beyond the base references.
-			if (_varSearchProvidersIcon != null)
+			if (SearchProvidersIcon != null)
 				result.Add(SearchProvidersIcon.Value);
 
 			return result;
@@ -924,10 +921,8 @@ public class Friends : Contacts {
 			// base references come first.
 			List<System.Guid> result = new List<System.Guid>();
 			result.AddRange(base.GetReferences());
-			System.Guid _varFriendClientID = FriendClientID;
 			result.Add(FriendClientID);
-			System.Guid? _varFriendUserID = FriendUserID;
-			if (_varFriendUserID != null)
+			if (FriendUserID != null)
 				result.Add(FriendUserID.Value);
 
 			return result;
@@ -1071,10 +1066,8 @@ public class News : BaseObject {
 			// The type is always added, and the language is added only when it has a value.
 			List<System.Guid> result = new List<System.Guid>();
 			result.AddRange(base.GetReferences());
-			System.Guid _varNewsType = NewsType;
 			result.Add(NewsType);
-			System.Guid? _varNewsLang = NewsLang;
-			if (_varNewsLang != null)
+			if (NewsLang != null)
 				result.Add(NewsLang.Value);
 
 			return result;
