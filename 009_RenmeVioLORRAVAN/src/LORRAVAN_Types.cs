@@ -74,8 +74,8 @@ namespace RenmeVio.LORRAVAN
 
 		public override void CopyTo(object obj)
 		{
-			NewsTypes var = (NewsTypes)obj;
-			var.NewsTypeCaption = NewsTypeCaption;
+			NewsTypes destObj = (NewsTypes)obj;
+			destObj.NewsTypeCaption = NewsTypeCaption;
 			base.CopyTo(obj);
 		}
 
@@ -195,15 +195,15 @@ namespace RenmeVio.LORRAVAN
 		/// </summary>
 		public override void CopyTo(object obj)
 		{
-			Contacts var = (Contacts)obj;
-			var.ContactFullName = ContactFullName;
-			var.ContactShortName = ContactShortName;
-			var.ContactMailAddr = ContactMailAddr;
-			var.ContactLegallyAddr = ContactLegallyAddr;
-			var.ContactTel = ContactTel;
-			var.ContactFax = ContactFax;
-			var.ContactEMail = ContactEMail;
-			var.ContactWWW = ContactWWW;
+			Contacts destObj = (Contacts)obj;
+			destObj.ContactFullName = ContactFullName;
+			destObj.ContactShortName = ContactShortName;
+			destObj.ContactMailAddr = ContactMailAddr;
+			destObj.ContactLegallyAddr = ContactLegallyAddr;
+			destObj.ContactTel = ContactTel;
+			destObj.ContactFax = ContactFax;
+			destObj.ContactEMail = ContactEMail;
+			destObj.ContactWWW = ContactWWW;
 			base.CopyTo(obj);
 		}
 
@@ -466,18 +466,18 @@ namespace RenmeVio.LORRAVAN
 		/// </summary>
 		public override void CopyTo(object obj)
 		{
-			Users var = (Users)obj;
-			var.UserDepartmentID = UserDepartmentID;
-			var.UserLogin = UserLogin;
-			var.UserGroupsID.Clear();
+			Users destObj = (Users)obj;
+			destObj.UserDepartmentID = UserDepartmentID;
+			destObj.UserLogin = UserLogin;
+			destObj.UserGroupsID.Clear();
 			foreach(Guid i in UserGroupsID)
 			{
-				var.UserGroupsID.Add(i);
+				destObj.UserGroupsID.Add(i);
 			}
-			var.UserISAdvertiser = UserISAdvertiser;
-			var.UserSearchProviderID = UserSearchProviderID;
-			var.UserDefaultLocationID = UserDefaultLocationID;
-			var.UserLanguageID = UserLanguageID;
+			destObj.UserISAdvertiser = UserISAdvertiser;
+			destObj.UserSearchProviderID = UserSearchProviderID;
+			destObj.UserDefaultLocationID = UserDefaultLocationID;
+			destObj.UserLanguageID = UserLanguageID;
 			base.CopyTo(obj);
 		}
 
@@ -648,9 +648,9 @@ namespace RenmeVio.LORRAVAN
 		/// </summary>
 		public override void CopyTo(object obj)
 		{
-			Scheme var = (Scheme)obj;
-			var.SchemeXML = SchemeXML;
-			var.AdminName = AdminName;
+			Scheme destObj = (Scheme)obj;
+			destObj.SchemeXML = SchemeXML;
+			destObj.AdminName = AdminName;
 			base.CopyTo(obj);
 		}
 
@@ -732,8 +732,8 @@ namespace RenmeVio.LORRAVAN
 
 		public override void CopyTo(object obj)
 		{
-			Groups var = (Groups)obj;
-			var.GroupName = GroupName;
+			Groups destObj = (Groups)obj;
+			destObj.GroupName = GroupName;
 			base.CopyTo(obj);
 		}
 
@@ -819,11 +819,11 @@ namespace RenmeVio.LORRAVAN
 		/// </summary>
 		public override void CopyTo(object obj)
 		{
-			Icons var = (Icons)obj;
-			var.IconType = IconType;
-			var.IconIcon = IconIcon;
-			var.IconShared = IconShared;
-			var.IconName = IconName;
+			Icons destObj = (Icons)obj;
+			destObj.IconType = IconType;
+			destObj.IconIcon = IconIcon;
+			destObj.IconShared = IconShared;
+			destObj.IconName = IconName;
 			base.CopyTo(obj);
 		}
 
