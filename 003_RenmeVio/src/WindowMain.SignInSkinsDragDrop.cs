@@ -365,23 +365,23 @@ namespace RenmeVio {
                 doc.Load(info.Stream);
 
                 /*
-                 * <XXX id="{GUID}">
-                 *   <YYY id="{GUID}" def="1" />
+                 * <owner id="{GUID}">
+                 *   <skin id="{GUID}" def="1" />
                  */
             
-                foreach(XmlNode nodeXXX in doc.DocumentElement.ChildNodes) {
+                foreach(XmlNode ownerNode in doc.DocumentElement.ChildNodes) {
                     Dictionary<string, bool> mapSkinToIsDef = new Dictionary<string, bool>();
                     // The mapping file nests owner nodes, each holding skin nodes with an id and a
                     // def flag, where def "1" marks a default. A duplicate owner or skin id makes
                     // Add throw, and the outer catch then stops all further parsing.
-                    Guid guidXXX = new Guid(nodeXXX.Attributes["id"].Value);
-                    _dictSkinsToUsers.Add(guidXXX, mapSkinToIsDef);
-                    foreach (XmlNode nodeYYY in nodeXXX.ChildNodes) {
-                        string strYYY = nodeYYY.Attributes["id"].Value;
+                    Guid ownerId = new Guid(ownerNode.Attributes["id"].Value);
+                    _dictSkinsToUsers.Add(ownerId, mapSkinToIsDef);
+                    foreach (XmlNode skinNode in ownerNode.ChildNodes) {
+                        string skinId = skinNode.Attributes["id"].Value;
                         // The def flag is true only for the exact string "1".
-                        bool isDef = nodeYYY.Attributes["def"].Value.Equals("1");
+                        bool isDef = skinNode.Attributes["def"].Value.Equals("1");
 
-                        mapSkinToIsDef.Add(strYYY, isDef);
+                        mapSkinToIsDef.Add(skinId, isDef);
                     }
                 }
             } catch (Exception ex) {
@@ -439,7 +439,7 @@ namespace RenmeVio {
         {
             // An unknown id falls back to the first loaded skin. That is always the default skin,
             // because LoadSkins adds it first.
-            Skin skin = _listSkins.Find(delegate(Skin skin2) { return skin2.Id.Equals(aSkinId); });
+            Skin skin = _listSkins.Find(delegate(Skin candidate) { return candidate.Id.Equals(aSkinId); });
             if ((skin == null) && (_listSkins.Count > 0)) {
                 skin = _listSkins[0]; 
             }
