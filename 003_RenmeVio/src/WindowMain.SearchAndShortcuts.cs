@@ -430,8 +430,8 @@ namespace RenmeVio
                 SearchProvider source = cb.DataContext as SearchProvider;
                 if (source != null)
                 {
-                    var v = RenmeVio.UI.UIUtilities.RobustFindParent<RenmeVio.UI.Controls.SearchBarL>(cb);
-                    if (v != null)
+                    var searchBar = RenmeVio.UI.UIUtilities.RobustFindParent<RenmeVio.UI.Controls.SearchBarL>(cb);
+                    if (searchBar != null)
                     {
                         // Unchecking the current provider (or unchecking any while none is
                         // current) moves the selection to the first provider still marked quick;
@@ -439,13 +439,13 @@ namespace RenmeVio
                         // always makes it current.
                         if (!cb.IsChecked ?? false)
                         {
-                            if (v.CurrentSearchProvider == null || source.Id == v.CurrentSearchProvider.Id)
+                            if (searchBar.CurrentSearchProvider == null || source.Id == searchBar.CurrentSearchProvider.Id)
                             {
                                 foreach (SearchProvider sp in DataManager.SearchProviders)
                                 {
                                     if (sp.IsQuicky)
                                     {
-                                        v.CurrentSearchProvider = sp;
+                                        searchBar.CurrentSearchProvider = sp;
                                         break;
                                     }
                                 }
@@ -453,7 +453,7 @@ namespace RenmeVio
                         }
                         else
                         {
-                            v.CurrentSearchProvider = source;
+                            searchBar.CurrentSearchProvider = source;
                         }
                     }
                 }
@@ -472,10 +472,10 @@ namespace RenmeVio
                 SearchProvider source = grid.DataContext as SearchProvider;
                 if (source != null)
                 {
-                    var v = RenmeVio.UI.UIUtilities.RobustFindParent<RenmeVio.UI.Controls.SearchBarL>(grid);
-                    if (v != null)
+                    var searchBar = RenmeVio.UI.UIUtilities.RobustFindParent<RenmeVio.UI.Controls.SearchBarL>(grid);
+                    if (searchBar != null)
                     {
-                        string searchQuery = v.GetSearchQuery();
+                        string searchQuery = searchBar.GetSearchQuery();
                         if (!string.IsNullOrEmpty(searchQuery))
                         {
                             WindowMain.ExecuteSearch(source, searchQuery);
@@ -586,10 +586,10 @@ namespace RenmeVio
                 List<string> urls = new List<string>(_mainPanelL.AddressBar.ExistingUrls);
                 // Unlike search queries, addresses are de-duplicated with an exact, case-sensitive
                 // match, so "A.com" and "a.com" are kept as separate entries.
-                int inde = urls.IndexOf(ab.WebAddress);
-                if (inde >= 0)
+                int index = urls.IndexOf(ab.WebAddress);
+                if (index >= 0)
                 {
-                    urls.RemoveAt(inde);
+                    urls.RemoveAt(index);
                 }
                 urls.Insert(0, ab.WebAddress);
                 _mainPanelL.AddressBar.ExistingUrls = urls;
