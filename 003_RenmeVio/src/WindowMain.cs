@@ -46,8 +46,7 @@ namespace RenmeVio
                     {
                         // An empty or null name is logged and the request is marked handled, so
                         // nothing is created.
-                        string messageNameEmpty = "Name of new category cannot be empty";
-                        LTEventLog.Write(LTEventLog.MessageType.Error, messageNameEmpty);
+                        LTEventLog.Write(LTEventLog.MessageType.Error, "Name of new category cannot be empty");
                         e.Handled = true;
                         return;
                     }
@@ -55,8 +54,7 @@ namespace RenmeVio
                     Shortcut parentShortcut = shortcutDialog.ParentShortcut;
                     if (parentShortcut == null)
                     {
-                        string messageCantIdentifyParentShortcut = "Could not identify parent shortcut";
-                        LTEventLog.Write(LTEventLog.MessageType.Error, messageCantIdentifyParentShortcut);
+                        LTEventLog.Write(LTEventLog.MessageType.Error, "Could not identify parent shortcut");
                         e.Handled = true;
                         return;
                     }
@@ -91,12 +89,12 @@ namespace RenmeVio
 
                     // After RefreshShortcuts the dialog and the path selector get the instance
                     // ShortcutManager returns for the new Id, not the local object built above.
-                    Shortcut newCategory1 = ShortcutManager.Current.GetShortcut(newCategory.Id);
-                    shortcutDialog.ParentShortcut = newCategory1;
+                    Shortcut refreshedCategory = ShortcutManager.Current.GetShortcut(newCategory.Id);
+                    shortcutDialog.ParentShortcut = refreshedCategory;
 
                     ShortcutPathSelector pathSelector = shortcutDialog.GetPathSelector();
-                    if (pathSelector != null && pathSelector.CurrentShortcut != newCategory1)
-                        pathSelector.CurrentShortcut = newCategory1;
+                    if (pathSelector != null && pathSelector.CurrentShortcut != refreshedCategory)
+                        pathSelector.CurrentShortcut = refreshedCategory;
                 }
             }
             catch (Exception ex)
@@ -144,8 +142,7 @@ namespace RenmeVio
                 Shortcut parentShortcut = shortcutDialog.ParentShortcut;
                 if (parentShortcut == null)
                 {
-                    string messageCantIdentifyParentShortcut = "Could not identify parent shortcut";
-                    LTEventLog.Write(LTEventLog.MessageType.Error, messageCantIdentifyParentShortcut);
+                    LTEventLog.Write(LTEventLog.MessageType.Error, "Could not identify parent shortcut");
                     e.Handled = true;
                     return;
                 }
@@ -198,17 +195,17 @@ namespace RenmeVio
                     return;
                 }
 
-                Shortcut newShortcut1 = new Shortcut(Guid.NewGuid(), newShortcutName);
-                newShortcut1.Url = newShortcutUrl;
-                newShortcut1.Icon = shortcutDialog.ShortcutIcon;
-                parentShortcut.AddChild(newShortcut1);
+                Shortcut createdShortcut = new Shortcut(Guid.NewGuid(), newShortcutName);
+                createdShortcut.Url = newShortcutUrl;
+                createdShortcut.Icon = shortcutDialog.ShortcutIcon;
+                parentShortcut.AddChild(createdShortcut);
                 // The icon bitmap is built only after the shortcut has a parent.
-                newShortcut1.UpdateIconAdvancedBitmapSource();
+                createdShortcut.UpdateIconAdvancedBitmapSource();
 
                 // The link is opened before the data is saved.
-                LaunchShortcut(shortcutDialog, newShortcut1);
+                LaunchShortcut(shortcutDialog, createdShortcut);
 
-                DataManager.AddUserShortcut(newShortcut1);
+                DataManager.AddUserShortcut(createdShortcut);
                 DataManager.SaveData();
 
                 DataManager.RefreshShortcuts();
@@ -711,8 +708,7 @@ namespace RenmeVio
 
                     CulturedStringManager.SetCurrentCulture(UserSettings.CurrentCulture);
 
-                    Guid languageId = UserSettings.CurrentLanguageId;
-                    DataManager.SetCurrentLanguage(languageId);
+                    DataManager.SetCurrentLanguage(UserSettings.CurrentLanguageId);
                     AssignMergedShortcutsToLetters();
                 }
             }

@@ -33,7 +33,6 @@ using RenmeVio.UI;
 using RenmeVio.UI.Controls;
 using RenmeVio.Data.Exceptions;
 
-using Media = System.Windows.Media;
 using Image = System.Windows.Controls.Image;
 
 #endregion
@@ -366,23 +365,23 @@ namespace RenmeVio {
                 doc.Load(info.Stream);
 
                 /*
-                 * <XXX id="{GUID}">
-                 *   <YYY id="{GUID}" def="1" />
+                 * <owner id="{GUID}">
+                 *   <skin id="{GUID}" def="1" />
                  */
             
-                foreach(XmlNode nodeXXX in doc.DocumentElement.ChildNodes) {
+                foreach(XmlNode ownerNode in doc.DocumentElement.ChildNodes) {
                     Dictionary<string, bool> mapSkinToIsDef = new Dictionary<string, bool>();
                     // The mapping file nests owner nodes, each holding skin nodes with an id and a
                     // def flag, where def "1" marks a default. A duplicate owner or skin id makes
                     // Add throw, and the outer catch then stops all further parsing.
-                    Guid guidXXX = new Guid(nodeXXX.Attributes["id"].Value);
-                    _dictSkinsToUsers.Add(guidXXX, mapSkinToIsDef);
-                    foreach (XmlNode nodeYYY in nodeXXX.ChildNodes) {
-                        string strYYY = nodeYYY.Attributes["id"].Value;
+                    Guid ownerId = new Guid(ownerNode.Attributes["id"].Value);
+                    _dictSkinsToUsers.Add(ownerId, mapSkinToIsDef);
+                    foreach (XmlNode skinNode in ownerNode.ChildNodes) {
+                        string skinId = skinNode.Attributes["id"].Value;
                         // The def flag is true only for the exact string "1".
-                        bool isDef = nodeYYY.Attributes["def"].Value.Equals("1");
+                        bool isDef = skinNode.Attributes["def"].Value.Equals("1");
 
-                        mapSkinToIsDef.Add(strYYY, isDef);
+                        mapSkinToIsDef.Add(skinId, isDef);
                     }
                 }
             } catch (Exception ex) {
@@ -440,7 +439,7 @@ namespace RenmeVio {
         {
             // An unknown id falls back to the first loaded skin. That is always the default skin,
             // because LoadSkins adds it first.
-            Skin skin = _listSkins.Find(delegate(Skin skin2) { return skin2.Id.Equals(aSkinId); });
+            Skin skin = _listSkins.Find(delegate(Skin candidate) { return candidate.Id.Equals(aSkinId); });
             if ((skin == null) && (_listSkins.Count > 0)) {
                 skin = _listSkins[0]; 
             }
@@ -782,9 +781,9 @@ namespace RenmeVio {
                     // The extension is stripped only when the dot is not the first character. For
                     // example, "notes.txt" becomes "notes", while ".profile" stays unchanged
                     // because LastIndexOf returns 0.
-                    int extLen = name.LastIndexOf('.');
-                    if (extLen > 0) {
-                        name = name.Substring(0, extLen);
+                    int dotIndex = name.LastIndexOf('.');
+                    if (dotIndex > 0) {
+                        name = name.Substring(0, dotIndex);
                     }
 
                     // A .lnk file is resolved to its target through the Windows Script Host
@@ -792,15 +791,15 @@ namespace RenmeVio {
                     // for example "\"C:\\app.exe\" -x". If there is no target, the .lnk path
                     // itself is used, quoted when it contains a space.
                     if (file.Extension == ".lnk") {
-                        IWshRuntimeLibrary.WshShell l_objShl = new IWshRuntimeLibrary.WshShellClass();
-                        IWshRuntimeLibrary.IWshShortcut l_objShl2 = (IWshRuntimeLibrary.IWshShortcut)l_objShl.CreateShortcut(url);
+                        IWshRuntimeLibrary.WshShell wshShell = new IWshRuntimeLibrary.WshShellClass();
+                        IWshRuntimeLibrary.IWshShortcut wshShortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(url);
 
-                        string l_TargetPath = l_objShl2.TargetPath;
-                        if (!string.IsNullOrEmpty(l_TargetPath)) {
-                            if (!string.IsNullOrEmpty(l_objShl2.Arguments)) {
-                                url = string.Format("\"{0}\" {1}", l_TargetPath, l_objShl2.Arguments);
+                        string targetPath = wshShortcut.TargetPath;
+                        if (!string.IsNullOrEmpty(targetPath)) {
+                            if (!string.IsNullOrEmpty(wshShortcut.Arguments)) {
+                                url = string.Format("\"{0}\" {1}", targetPath, wshShortcut.Arguments);
                             } else {
-                                url = string.Format("\"{0}\"", l_TargetPath);
+                                url = string.Format("\"{0}\"", targetPath);
                             }
                         } else {
                             if (url.Contains(" ")) {
