@@ -1,6 +1,6 @@
 // Stand-in for Google Contacts, the sign-in service behind the GData client libraries
 // (Google.GData.Client, Google.GData.Contacts, Google.GData.Extensions; that API is retired). It
-// holds only what 010 ContactsImporter calls: a ContactsService that takes the user's
+// holds only what RenmeVio.ImportExport's ContactsImporter calls: a ContactsService that takes the user's
 // credentials and answers a ContactsQuery with a ContactsFeed of entries (title and e-mail
 // addresses). It signs nobody in: the contacts come from a local tab-separated file named by the
 // environment variable RENMEVIO_GOOGLE_CONTACTS, one contact a line: the title, then each e-mail

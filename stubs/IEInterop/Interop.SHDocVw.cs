@@ -1,6 +1,6 @@
 // Stand-in for IE's SHDocVw interop assembly (Interop.SHDocVw.dll, namespace Interop.SHDocVw),
 // which is not shipped with the project: the browser object (coclass WebBrowser, default
-// interface IWebBrowser2) with the one member the IE add-on (004) calls, declared as a
+// interface IWebBrowser2) with the one member the IE add-on (IEPlugin) calls, declared as a
 // dispinterface so the call goes through IDispatch::Invoke by DISPID.
 using System.Runtime.InteropServices;
 

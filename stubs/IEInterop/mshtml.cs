@@ -1,5 +1,5 @@
 // Stand-in for IE's MSHTML interop assembly (Microsoft.mshtml.dll, namespace mshtml), which is
-// not shipped with the project: the COM declarations that the IE add-on (004) calls, with their
+// not shipped with the project: the COM declarations that the IE add-on (IEPlugin) calls, with their
 // Windows SDK IIDs and DISPIDs. They are declared as dispinterfaces, so each call goes through
 // IDispatch::Invoke by DISPID on IE's real objects. A managed test host can implement them.
 using System.Runtime.InteropServices;

@@ -1,6 +1,6 @@
 // Stand-in for the Windows Script Host COM interop (Interop.IWshRuntimeLibrary, from wshom.ocx).
 // It holds only what RenmeVio calls: WshShellClass.CreateShortcut(path) and the shortcut's
-// TargetPath and Arguments (010 DirectoryImporter, 003 WindowMain.SignInSkinsDragDrop.cs). Instead of asking the
+// TargetPath and Arguments (RenmeVio.ImportExport's DirectoryImporter, RenmeVio's WindowMain.SignInSkinsDragDrop.cs). Instead of asking the
 // Windows shell, it reads the .lnk file itself, following the Shell Link Binary File Format
 // ([MS-SHLLINK]): the header and its flags, the ID list (skipped), the LinkInfo (local base path
 // or network share, plus the common path suffix) and the string data (name, relative path,

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft Outlook, the host program behind the Outlook interop assembly
-// (Microsoft.Office.Interop.Outlook). It holds only what 010 ContactsImporter calls: the
+// (Microsoft.Office.Interop.Outlook). It holds only what RenmeVio.ImportExport's ContactsImporter calls: the
 // application, its session's default contacts folder and the ContactItem fields read there.
 // The contacts come from a local tab-separated file named by the environment variable
 // RENMEVIO_OUTLOOK_CONTACTS. Its first line names the columns (any of FullName, Email1Address,

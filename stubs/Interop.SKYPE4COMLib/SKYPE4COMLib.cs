@@ -1,5 +1,5 @@
 // Stand-in for Skype, the host program behind the Skype4COM interop (Interop.SKYPE4COMLib). It
-// holds only what 010 ContactsImporter calls: SkypeClass.Friends and each friend's FullName and
+// holds only what RenmeVio.ImportExport's ContactsImporter calls: SkypeClass.Friends and each friend's FullName and
 // Handle. The friends come from a local tab-separated file named by the environment variable
 // RENMEVIO_SKYPE_FRIENDS, one friend a line: handle, a tab, full name. With no such file, creating
 // SkypeClass fails as it does where Skype4COM is not installed.

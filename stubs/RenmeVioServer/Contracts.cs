@@ -1,6 +1,6 @@
-// Stand-in server (stubs/): server-side copies of the six contracts that the 006 client proxies call.
+// Stand-in server (stubs/): server-side copies of the six contracts that the RenmeVio.Communication.WCFClient proxies call.
 // Names, namespace, actions, reply actions, fault contracts and parameter names match the client's
-// interfaces in 006_RenmeVioCommunicationWCFClient/src, with sync methods only.
+// interfaces in RenmeVio.Communication.WCFClient/src, with sync methods only.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in server (stubs/): the console program that stands in for the RenmeVio WCF server. It hosts
-// the six services with part 005's CertFromFileServiceHost on BasicHttpBinding at
+// the six services with RenmeVio.Communication.ServiceModel's CertFromFileServiceHost on BasicHttpBinding at
 // http://localhost:PORT/<Service>, and serves update files at http://localhost:PORT/updates/.
 // Usage: RenmeVioServer.exe [--port N] [--data STOREFILE] [--seed SEEDFILE] [--updates DIR]
 using System;

@@ -1,5 +1,5 @@
 // Stand-in server (stubs/): the six service classes. Each reply is built from what the store holds
-// or what the call sent; faults are the ones the 006 contracts declare.
+// or what the call sent; faults are the ones the RenmeVio.Communication.WCFClient contracts declare.
 using System;
 using System.Collections.Generic;
 using System.Data;
