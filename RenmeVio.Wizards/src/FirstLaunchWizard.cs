@@ -26,14 +26,28 @@ namespace RenmeVio.Wizards
         public event EventHandler ImportFavorites;
 
         /// <summary>
-        /// The default is the top edge. This value is only pushed into the autohide page. The edge
-        /// events do not update it, so it reflects what the host set.
+        /// The default is the top edge. As with IsAutohide, once the autohide page exists its own
+        /// edge, the one the user last chose, is the value that counts.
         /// </summary>
         private Dock _dockAttachTo = Dock.Top;
         public Dock AttachTo
         {
-            get { return _dockAttachTo; }
-            set { _dockAttachTo = value; }
+            get
+            {
+                if (_pageAutohide != null)
+                {
+                    return _pageAutohide.RenmeVioAttachedTo;
+                }
+                return _dockAttachTo;
+            }
+            set
+            {
+                _dockAttachTo = value;
+                if (_pageAutohide != null)
+                {
+                    _pageAutohide.RenmeVioAttachedTo = value;
+                }
+            }
         }
 
         private bool _isAutohide;
@@ -283,13 +297,15 @@ namespace RenmeVio.Wizards
             _pageAutohide.Loaded += new RoutedEventHandler(pageAutohide_Loaded);
             // The page is created lazily, so a value set before creation is copied over here.
             _pageAutohide.IsAutohide = _isAutohide;
+            _pageAutohide.RenmeVioAttachedTo = _dockAttachTo;
             return _pageAutohide;
         }
 
         /// <summary>
         /// Loaded fires every time the page is navigated to, not only the first time. The wizard's
         /// edge and autohide values are therefore pushed into the page on each visit. Once the page
-        /// exists, IsAutohide reads back from this same page.
+        /// exists, IsAutohide and AttachTo read back from this same page, so a visit keeps the
+        /// user's last choice.
         /// </summary>
         private void pageAutohide_Loaded(object sender, RoutedEventArgs e)
         {
@@ -406,6 +422,7 @@ namespace RenmeVio.Wizards
 
         private void pageStepDropSpot_SetDropSpotHided(object sender, RoutedEventArgs e)
         {
+            IsDropSpotDisplayed = false;
             EventHandler handler = SetDropSpotHided;
             if (handler != null)
             {
@@ -415,6 +432,7 @@ namespace RenmeVio.Wizards
 
         private void pageStepDropSpot_SetDropSpotDisplayed(object sender, RoutedEventArgs e)
         {
+            IsDropSpotDisplayed = true;
             EventHandler handler = SetDropSpotDisplayed;
             if (handler != null)
             {
