@@ -98,6 +98,10 @@ namespace RenmeVio.Tests
             Assert.Equal("Opera=http://www.opera.com/search?q=opera&lang=en News=[Daily=http://news.example.com/]",
                 Tree(Find(sources, CulturedStringManager.Source.FavSource_Opera)));
             Assert.Equal("Tools=[Wiki=http://wiki.example.com/]", Tree(Find(sources, "TorroRo ver 1.x (Local computer)")));
+
+            // An Opera file may end right after a block, with no blank line.
+            Write("Opera/Opera/profile/opera6.adr", "Opera Hotlist version 2.0\n\n#URL\n\tNAME=Last\n\tURL=http://last.example/");
+            Assert.Equal("Last=http://last.example/", Tree(Find(Gather(new ImportFavoritesParameters { IsImportFavoritesOpera = true }), CulturedStringManager.Source.FavSource_Opera)));
         }
 
         [Fact]
@@ -142,7 +146,7 @@ namespace RenmeVio.Tests
                 + "<c:EmailAddress><c:Address>ann@work.example</c:Address></c:EmailAddress>"
                 + "</c:EmailAddressCollection></c:contact>");
             SetEnv("RENMEVIO_OUTLOOK_CONTACTS", Write("outlook.tsv",
-                "FullName\tHomeTelephoneNumber\tCarTelephoneNumber\nAnn Lee\t(555) 123-4567\t+4912345\n"));
+                "FullName\tHomeTelephoneNumber\tCarTelephoneNumber\tMessageClass\nFriends\t\t\tIPM.DistList\nAnn Lee\t(555) 123-4567\t+4912345\n"));
 
             var sources = Gather(new ImportFavoritesParameters { IsImportWindowsContacts = true, IsImportContactsOutlook = true, IsImportSkypeCall = true });
 

@@ -41,6 +41,8 @@ namespace RenmeVio.Tests
         public void EditingALinkListMarksAnUnchangedOwnerModified()
         {
             var sc = new Shortcuts { CurrentState = DataRowState.Unchanged };
+            Assert.Equal(-1, sc.ShortcutLabelsID.IndexOf(Guid.NewGuid()));
+            Assert.Equal(DataRowState.Unchanged, sc.CurrentState);
             sc.ShortcutLabelsID.Add(Guid.NewGuid());
             Assert.Equal(DataRowState.Modified, sc.CurrentState);
         }

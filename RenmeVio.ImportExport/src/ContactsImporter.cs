@@ -493,7 +493,9 @@ namespace RenmeVio.ImportExport
             for (int i = 1; i <= contactsItems.Count; i++)
             {
                 Outlook.ContactItem contactItem;            
-                contactItem = (Outlook.ContactItem)contactsItems[i];
+                // A contacts folder also holds distribution lists, which are no ContactItem.
+                contactItem = contactsItems[i] as Outlook.ContactItem;
+                if (contactItem == null) continue;
 
                 string contactName = contactItem.FullName;
                 Favorite contactFavorite = null;

@@ -530,8 +530,8 @@ namespace RenmeVio.ImportExport
 
         /// <summary>
         /// Reads Opera's .adr format, where each "#FOLDER" or "#URL" block is a set of key=value
-        /// lines ending at a blank line. A folder's contents are read by a nested call, which
-        /// returns at the first line containing "-".
+        /// lines ending at a blank line or the end of the file. A folder's contents are read by a
+        /// nested call, which returns at the first line containing "-".
         /// </summary>
         private static void ParseOperaFavorites(StreamReader reader, Favorite cur_fvt)
         {
@@ -562,6 +562,8 @@ namespace RenmeVio.ImportExport
                     }
                 }
 
+                // A block may end at the end of the file instead of a blank line.
+                if (line == null) return;
                 findoffset = line.IndexOf("#URL");
                 if (findoffset >= 0)
                 {
@@ -590,6 +592,7 @@ namespace RenmeVio.ImportExport
 
                 // Any line containing "-" ends the current folder level and returns to the parent
                 // call.
+                if (line == null) return;
                 findoffset = line.IndexOf("-");
                 if (findoffset >= 0) return;
                 line = reader.ReadLine();

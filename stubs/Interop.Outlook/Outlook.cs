@@ -4,8 +4,9 @@
 // The contacts come from a local tab-separated file named by the environment variable
 // RENMEVIO_OUTLOOK_CONTACTS. Its first line names the columns (any of FullName, Email1Address,
 // Email2Address, Email3Address, WebPage, HomeTelephoneNumber, BusinessTelephoneNumber,
-// Business2TelephoneNumber, CarTelephoneNumber); each further line is one contact. With no such
-// file, creating the application fails as it does where Outlook is not installed.
+// Business2TelephoneNumber, CarTelephoneNumber, MessageClass); each further line is one contact,
+// or a distribution list where MessageClass is IPM.DistList. With no such file, creating the
+// application fails as it does where Outlook is not installed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -79,7 +80,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         private static Items ReadContacts(string file)
         {
-            List<ContactItem> contacts = new List<ContactItem>();
+            List<object> contacts = new List<object>();
             string[] lines = File.ReadAllLines(file);
             string[] columns = lines.Length > 0 ? lines[0].Split('\t') : new string[0];
             for (int i = 1; i < lines.Length; i++)
@@ -94,7 +95,7 @@ namespace Microsoft.Office.Interop.Outlook
                 {
                     contact.Fields[columns[c]] = values[c];
                 }
-                contacts.Add(contact);
+                contacts.Add(contact.Fields.ContainsKey("MessageClass") && contact.Fields["MessageClass"] == "IPM.DistList" ? (object)new DistListItem() : contact);
             }
             return new Items(contacts);
         }
@@ -120,9 +121,9 @@ namespace Microsoft.Office.Interop.Outlook
     /// </summary>
     public class Items
     {
-        private readonly List<ContactItem> _items;
+        private readonly List<object> _items;
 
-        internal Items(List<ContactItem> items)
+        internal Items(List<object> items)
         {
             _items = items;
         }
@@ -136,6 +137,10 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get { return _items[Convert.ToInt32(Index) - 1]; }
         }
+    }
+
+    public class DistListItem
+    {
     }
 
     public class ContactItem

@@ -38,9 +38,6 @@ namespace DataCore.Client.Runtime
 		public int IndexOf(T item)
 		{
 			int i = _objs.IndexOf(item);
-			// This also raises Changed although nothing was edited, so a lookup alone marks a
-			// listening owner modified.
-			OnChanged(System.EventArgs.Empty);
 			return i;
 		}
 
